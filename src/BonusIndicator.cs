@@ -1,0 +1,20 @@
+using UnityEngine;
+using System.Collections;
+
+public class BonusIndicator : MonoBehaviour {
+
+  #region MonoBehaviours
+  private void OnEnable() {
+    StartCoroutine(RecycleAfterDelay(_lifeDuration));
+  }
+  #endregion
+
+  #region Private Methods
+  private IEnumerator RecycleAfterDelay(float delay) {
+    yield return new WaitForSeconds(_lifeDuration);
+    gameObject.Recycle();
+  }
+  #endregion
+
+  public float _lifeDuration = 3f;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// enumName stays null when the parameterless constructor is used.
+/// </summary>
+public class EnumFlagAttribute : PropertyAttribute {
+    public string enumName;
+
+    public EnumFlagAttribute() { }
+
+    public EnumFlagAttribute(string name) {
+        enumName = name;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Members take the values 0, 1 and 2 in declaration order.
+/// </summary>
+public enum SplineWalkerMode 
+{
+	Once,
+	Loop,
+	PingPong
+}
