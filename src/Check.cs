@@ -9,6 +9,12 @@ public static class Check {
         Assert.IsNotNull(obj);
     }
 
+    public static void Array(UnityEngine.Object[] objs) {
+        // The object cast checks the plain reference. An empty array fails.
+        Assert.IsNotNull((object)objs);
+        Assert.AreNotEqual(0, objs.Length);
+    }
+
     public static void Array(UnityEngine.Object[] objs, int expectedCount, bool minimum = false) {
         // The object cast checks the plain reference.
         Assert.IsNotNull((object)objs);

@@ -1,0 +1,56 @@
+using System.Collections;
+using UnityEngine;
+using ExtensionMethods;
+
+/// <summary>
+/// Sets the game's time scale directly or eases it to a target. The easing runs on unscaled time,
+/// so it takes as long whatever the scale it starts from.
+/// </summary>
+public class TimeManager : Singleton<TimeManager>
+{
+	private const float kTweenDuration = 0.3f;
+
+	/// <summary>
+	/// Setting it stops any easing in progress.
+	/// </summary>
+	public float GameTimeScale
+	{
+		get
+		{
+			return Time.timeScale;
+		}
+		set
+		{
+			StopCoroutine(nameof(TweenToTimeScaleCoroutine));
+			Time.timeScale = value;
+		}
+	}
+
+	public void ResetGameTimeScale()
+	{
+		GameTimeScale = 1f;
+	}
+
+	/// <summary>
+	/// A new call replaces the easing in progress and starts from the current scale.
+	/// </summary>
+	public void TweenToTimeScale(float timeScale)
+	{
+		this.StartUniqueCoroutine(TweenToTimeScaleCoroutine, timeScale);
+	}
+
+	private IEnumerator TweenToTimeScaleCoroutine(float timeScale)
+	{
+		float startTimeScale = Time.timeScale;
+		float elapsedTime = 0f;
+
+		while (elapsedTime < kTweenDuration)
+		{
+			Time.timeScale = Mathf.SmoothStep(startTimeScale, timeScale, elapsedTime / kTweenDuration);
+			yield return null;
+			elapsedTime += Time.unscaledDeltaTime;
+		}
+
+		Time.timeScale = timeScale;
+	}
+}

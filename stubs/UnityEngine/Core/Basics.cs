@@ -1,0 +1,356 @@
+// Stand-in for Unity's small engine services: Time on the host's frame clock, Application with a
+// settable data folder, PlayerPrefs in a file there, Resources from JSON and text beside the
+// program, Input set by the host, Screen, Cursor, Debug and Assert (they log), scenes, attributes.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float timeScale = 1f;
+        public static float fixedDeltaTime = 0.02f;
+        public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float time { get; private set; }
+        public static float fixedTime { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float realtimeSinceStartup => unscaledTime;
+        public static float timeSinceLevelLoad => time - _levelLoadTime;
+        public static int frameCount { get; private set; }
+        static float _levelLoadTime, _frameDelta;
+
+        internal static void Reset()
+        {
+            timeScale = 1f; fixedDeltaTime = 0.02f;
+            deltaTime = unscaledDeltaTime = time = fixedTime = unscaledTime = _levelLoadTime = 0f;
+            frameCount = 0;
+        }
+        internal static void BeginFrame(float dt)
+        {
+            frameCount++;
+            unscaledDeltaTime = dt;
+            unscaledTime += dt;
+            _frameDelta = dt * timeScale;
+        }
+        internal static void BeginFixed()
+        {
+            fixedTime += fixedDeltaTime;
+            time = fixedTime;
+            deltaTime = fixedDeltaTime;
+        }
+        internal static void EndFixed(float target)
+        {
+            time = target;
+            deltaTime = _frameDelta;
+        }
+        internal static void LevelLoaded() => _levelLoadTime = time;
+    }
+
+    public enum RuntimePlatform { LinuxPlayer }
+
+    public static class Application
+    {
+        public static string persistentDataPath = Path.GetTempPath();
+        public static bool isPlaying => true;
+        public static int targetFrameRate = -1;
+        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        /// <summary>Stand-in only: set by Quit; the host stops on it.</summary>
+        public static bool quitRequested;
+        public static void Quit() => quitRequested = true;
+    }
+
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, string> _values;
+        static string _path;
+
+        static Dictionary<string, string> Values
+        {
+            get
+            {
+                var path = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+                if (_values == null || _path != path)
+                {
+                    _path = path;
+                    _values = File.Exists(path)
+                        ? File.ReadAllLines(path).Select(l => l.Split('\t', 2)).Where(p => p.Length == 2).ToDictionary(p => p[0], p => p[1])
+                        : new Dictionary<string, string>();
+                }
+                return _values;
+            }
+        }
+        static void Set(string key, string value)
+        {
+            Values[key] = value;
+            Save();
+        }
+        public static void Save() => File.WriteAllLines(_path ?? Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"), Values.Select(p => p.Key + "\t" + p.Value));
+        public static bool HasKey(string key) => Values.ContainsKey(key);
+        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+        public static void DeleteAll() { Values.Clear(); Save(); }
+        public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
+        public static void SetFloat(string key, float value) => Set(key, value.ToString("R", CultureInfo.InvariantCulture));
+        public static void SetString(string key, string value) => Set(key, value);
+        public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
+    }
+
+    public class TextAsset : Object
+    {
+        public string text;
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
+        internal static void Reset() => _loaded.Clear();
+
+        public static T Load<T>(string path) where T : Object => Load(path) as T;
+        public static Object Load(string path)
+        {
+            if (_loaded.TryGetValue(path, out var cached)) return cached;
+            var file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+            Object result = null;
+            if (File.Exists(file + ".json"))
+            {
+                var root = JsonDocument.Parse(File.ReadAllText(file + ".json")).RootElement;
+                var typeName = root.GetProperty("$type").GetString();
+                var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
+                result = (Object)Fill(type, root);
+            }
+            else if (File.Exists(file + ".txt"))
+                result = new TextAsset { text = File.ReadAllText(file + ".txt") };
+            if (result != null) result.name = Path.GetFileName(path);
+            _loaded[path] = result;
+            return result;
+        }
+
+        // A JSON value as an object of the given type: fields by name, nested objects and arrays;
+        // a string where an Object goes makes a blank placeholder of that name.
+        static object Fill(Type type, JsonElement e)
+        {
+            if (e.ValueKind == JsonValueKind.Null) return null;
+            if (type == typeof(string)) return e.GetString();
+            if (type == typeof(bool)) return e.GetBoolean();
+            if (type.IsEnum) return e.ValueKind == JsonValueKind.String ? Enum.Parse(type, e.GetString()) : Enum.ToObject(type, e.GetInt32());
+            if (type.IsPrimitive) return Convert.ChangeType(e.GetDouble(), type, CultureInfo.InvariantCulture);
+            if (typeof(Object).IsAssignableFrom(type) && e.ValueKind == JsonValueKind.String)
+            {
+                var placeholder = (Object)Activator.CreateInstance(type, true);
+                placeholder.name = e.GetString();
+                return placeholder;
+            }
+            if (type.IsArray)
+            {
+                var items = e.EnumerateArray().ToArray();
+                var arr = Array.CreateInstance(type.GetElementType(), items.Length);
+                for (int i = 0; i < items.Length; i++) arr.SetValue(Fill(type.GetElementType(), items[i]), i);
+                return arr;
+            }
+            if (typeof(IList).IsAssignableFrom(type))
+            {
+                var list = (IList)Activator.CreateInstance(type);
+                foreach (var item in e.EnumerateArray()) list.Add(Fill(type.GetGenericArguments()[0], item));
+                return list;
+            }
+            var obj = Activator.CreateInstance(type, true);
+            foreach (var p in e.EnumerateObject())
+            {
+                FieldInfo f = null;
+                for (var t = type; t != null && f == null; t = t.BaseType)
+                    f = t.GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null) f.SetValue(obj, Fill(f.FieldType, p.Value));
+            }
+            return obj;
+        }
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId;
+        public Vector2 position;
+        public Vector2 deltaPosition;
+        public TouchPhase phase;
+        public int tapCount;
+    }
+
+    /// <summary>Input as the host sets it for each frame.</summary>
+    public static class Input
+    {
+        static readonly HashSet<string> _held = new HashSet<string>(), _down = new HashSet<string>(), _pressOnce = new HashSet<string>();
+        static readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
+        static readonly List<Touch> _touches = new List<Touch>();
+        static readonly bool[] _mouse = new bool[3], _mouseDown = new bool[3];
+
+        public static bool GetButton(string name) => _held.Contains(name) || _down.Contains(name);
+        public static bool GetButtonDown(string name) => _down.Contains(name);
+        public static float GetAxisRaw(string name) => _axes.TryGetValue(name, out var v) ? v : 0f;
+        public static float GetAxis(string name) => GetAxisRaw(name);
+        public static bool anyKey => _held.Count > 0 || _down.Count > 0 || _mouse.Any(m => m);
+        public static bool anyKeyDown => _down.Count > 0 || _mouseDown.Any(m => m);
+        public static int touchCount => _touches.Count;
+        public static Touch[] touches => _touches.ToArray();
+        public static Touch GetTouch(int index) => _touches[index];
+        public static bool GetMouseButton(int button) => _mouse[button];
+        public static bool GetMouseButtonDown(int button) => _mouseDown[button];
+        public static Vector3 mousePosition;
+
+        // ---- the host's side ----
+        /// <summary>The button goes down for the next frame and up after it.</summary>
+        public static void PressButton(string name) { _down.Add(name); _pressOnce.Add(name); }
+        public static void SetButton(string name, bool held)
+        {
+            if (held && !_held.Contains(name)) _down.Add(name);
+            if (held) _held.Add(name); else _held.Remove(name);
+        }
+        public static void SetAxis(string name, float value) => _axes[name] = value;
+        public static void BeginTouch(int fingerId, Vector2 position) => _touches.Add(new Touch { fingerId = fingerId, position = position, phase = TouchPhase.Began, tapCount = 1 });
+        public static void EndTouch(int fingerId)
+        {
+            for (int i = 0; i < _touches.Count; i++)
+                if (_touches[i].fingerId == fingerId) { var t = _touches[i]; t.phase = TouchPhase.Ended; _touches[i] = t; }
+        }
+        public static void SetMouseButton(int button, bool held) { if (held && !_mouse[button]) _mouseDown[button] = true; _mouse[button] = held; }
+
+        internal static void EndFrame()
+        {
+            _down.Clear();
+            foreach (var n in _pressOnce) _held.Remove(n);
+            _pressOnce.Clear();
+            Array.Clear(_mouseDown, 0, 3);
+            _touches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
+            for (int i = 0; i < _touches.Count; i++) { var t = _touches[i]; t.phase = TouchPhase.Stationary; _touches[i] = t; }
+        }
+        internal static void Reset()
+        {
+            _held.Clear(); _down.Clear(); _pressOnce.Clear(); _axes.Clear(); _touches.Clear();
+            Array.Clear(_mouse, 0, 3); Array.Clear(_mouseDown, 0, 3);
+        }
+    }
+
+    public static class Screen
+    {
+        public static int width => 1920;
+        public static int height => 1080;
+    }
+
+    public enum CursorLockMode { None, Locked, Confined }
+    public static class Cursor
+    {
+        public static bool visible = true;
+        public static CursorLockMode lockState;
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Engine.Log("log " + message);
+        public static void LogWarning(object message) => Engine.Log("warning " + message);
+        public static void LogError(object message) => Engine.Log("error " + message);
+        public static void LogException(Exception e) => Engine.Log("error " + e.GetType().Name + ": " + e.Message);
+        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
+    }
+
+    public sealed class AndroidJavaClass : IDisposable
+    {
+        // Not on Android: every static reads as its type's default.
+        public AndroidJavaClass(string className) { }
+        public T GetStatic<T>(string fieldName) => default;
+        public void Dispose() { }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public abstract class PropertyAttribute : Attribute { }
+    public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute(float height = 8) { } }
+    public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute(int lines = 3) { } }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1, m_Type2;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        public string name { get; }
+        public Scene(string name) { this.name = name; }
+    }
+
+    public static class SceneManager
+    {
+        static string _active = "";
+        /// <summary>Raised when a scene has loaded: the host builds its objects here.</summary>
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+        public static Scene GetActiveScene() => new Scene(_active);
+        public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
+        public static void LoadScene(int sceneBuildIndex) => throw new NotSupportedException("scenes load by name here");
+
+        internal static void Activate(string name)
+        {
+            _active = name;
+            sceneLoaded?.Invoke(new Scene(name), LoadSceneMode.Single);
+        }
+        internal static void Reset()
+        {
+            _active = "";
+            sceneLoaded = null;
+        }
+    }
+}
+
+namespace UnityEngine.Assertions
+{
+    /// <summary>A failed assertion logs an error and the game goes on, as in Unity.</summary>
+    public static class Assert
+    {
+        static void Fail(string message) => Engine.Log("error Assertion failed: " + message);
+        public static void IsTrue(bool condition, string message = null) { if (!condition) Fail(message ?? "Value was False"); }
+        public static void IsFalse(bool condition, string message = null) { if (condition) Fail(message ?? "Value was True"); }
+        public static void IsNotNull(object value, string message = null)
+        {
+            if (value == null || value is Object o && !o) Fail(message ?? "Value was Null");
+        }
+        public static void IsNull(object value, string message = null)
+        {
+            if (!(value == null || value is Object o && !o)) Fail(message ?? "Value was not Null");
+        }
+        public static void AreEqual<T>(T expected, T actual, string message = null)
+        {
+            if (!EqualityComparer<T>.Default.Equals(expected, actual)) Fail(message ?? "Values are not equal. Expected: " + expected + " == " + actual);
+        }
+        public static void AreNotEqual<T>(T expected, T actual, string message = null)
+        {
+            if (EqualityComparer<T>.Default.Equals(expected, actual)) Fail(message ?? "Values are equal. Expected: " + expected + " != " + actual);
+        }
+    }
+}

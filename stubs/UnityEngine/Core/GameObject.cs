@@ -1,0 +1,115 @@
+// Stand-in for Unity's GameObject: components, activation, tag and layer, messages by name.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal string scene;
+        bool _active = true;
+        public string tag = "Untagged";
+        public int layer;
+        public Transform transform { get; internal set; }
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            scene = SceneManagement.SceneManager.GetActiveScene().name;
+            Engine.objects.Add(this);
+            bool rect = components.Contains(typeof(RectTransform));
+            transform = (Transform)Engine.Attach(this, rect ? typeof(RectTransform) : typeof(Transform));
+            foreach (var t in components)
+                if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
+        }
+
+        public GameObject gameObject => this;
+        public bool activeSelf => _active;
+        public bool activeInHierarchy => !destroyed && _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool isStatic { get; set; }
+        public SceneManagement.Scene sceneInfo => new SceneManagement.Scene(scene);
+
+        public void SetActive(bool value)
+        {
+            if (_active == value || destroyed) return;
+            bool was = activeInHierarchy;
+            _active = value;
+            bool now = activeInHierarchy;
+            if (!was && now) Engine.Activate(this);
+            else if (was && !now) Engine.Deactivate(this);
+        }
+
+        public bool CompareTag(string t) => tag == t;
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public Component AddComponent(Type type)
+        {
+            if (type == typeof(RectTransform) && !(transform is RectTransform))
+            {
+                var old = transform;
+                var rt = (RectTransform)Engine.Attach(this, typeof(RectTransform));
+                rt.CopyFrom(old);
+                components.Remove(old);
+                components.Remove(rt);
+                components.Insert(0, rt);
+                transform = rt;
+                return rt;
+            }
+            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                    if (t != null && GetComponent(t) == null) AddComponent(t);
+            var c = Engine.Attach(this, type);
+            if (activeInHierarchy) Engine.Awaken(c);
+            return c;
+        }
+
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+        public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
+        public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            var list = new List<T>();
+            Walk(transform, includeInactive, go => list.AddRange(go.GetComponents<T>()));
+            return list.ToArray();
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent)
+            {
+                var c = t.gameObject.GetComponent<T>();
+                if (c != null) return c;
+            }
+            return default;
+        }
+
+        static void Walk(Transform t, bool includeInactive, Action<GameObject> action)
+        {
+            if (!includeInactive && !t.gameObject.activeInHierarchy) return;
+            action(t.gameObject);
+            foreach (var child in t.children.ToArray()) Walk(child, includeInactive, action);
+        }
+
+        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+        public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            bool any = false;
+            Walk(transform, false, go => any |= Engine.Send(go, methodName, parameter));
+            if (!any && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+
+        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+    }
+}

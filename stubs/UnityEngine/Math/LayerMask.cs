@@ -1,0 +1,13 @@
+// Stand-in for Unity's LayerMask: a bit mask of layers, one bit per layer number.
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		int _mask;
+
+		public int value { get => _mask; set => _mask = value; }
+
+		public static implicit operator int(LayerMask mask) => mask._mask;
+		public static implicit operator LayerMask(int mask) => new LayerMask { _mask = mask };
+	}
+}
