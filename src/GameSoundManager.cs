@@ -7,7 +7,7 @@ using UnityEngine;
 public class GameSoundManager : Singleton<GameSoundManager>
 {
 	[SerializeField] private AudioSource _audioSource;
-	[SerializeField] private FlyingSoundController _flyingSoundController;
+	[SerializeField] private SkatingSoundController _flyingSoundController;
 	[SerializeField] private PitchIncreasingSoundController _coinSoundController;
 	[SerializeField] private SkatingSoundController _skatingSoundController;
 

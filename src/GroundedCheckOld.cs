@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using ExtensionMethods;
 
 /// <summary>
 /// Check if the player is on ground. Checks divide if the ground is relevant for the player color.

@@ -1,6 +1,7 @@
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
+using ExtensionMethods;
 
 public class HUDTopBar : MonoBehaviour
 {

@@ -155,7 +155,7 @@ public class LevelCompleteController : MonoBehaviour,	ISubmitHandler, ICancelHan
 		_animator.SetTrigger("StartSimple");
 		_animator.Update(0.01f);
 
-		_levelNameText.text	= RenvaNia.LocalizationManager.LocalizedString("LevelName" + levelStaticData.LevelID);
+		_levelNameText.text	= HMLocalization.LocalizationManager.LocalizedString("LevelName" + levelStaticData.LevelID);
 		_levelNumText.text	= (levelNum + 1).ToString();
 		
 		yield return new WaitForSeconds(_tutorialRevealDelay);
@@ -230,7 +230,7 @@ public class LevelCompleteController : MonoBehaviour,	ISubmitHandler, ICancelHan
   		// Shows the change against the old best only when an old finish exists. Example: 40.1 s
   		// against 42.5 s shows "(-0:02.400)".
   		_differenceText.text= oldLevelDynamicData.IsFinished ? string.Format("({0})", TimeStringFromTime(time - oldLevelDynamicData.Time, true)) : string.Empty;
-		_levelNameText.text	= RenvaNia.LocalizationManager.LocalizedString("LevelName" + levelStaticData.LevelID);
+		_levelNameText.text	= HMLocalization.LocalizationManager.LocalizedString("LevelName" + levelStaticData.LevelID);
 		_levelNumText.text	= (levelNum + 1).ToString();
 		
 		_medal.MedalType	= levelStaticData.MedalTypeForTime(time);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using ExtensionMethods;
 
 public class LevelPanel : MonoBehaviour {
 	#region Editor fields

@@ -1,4 +1,5 @@
 using UnityEngine;
+using ExtensionMethods;
 
 [RequireComponent(typeof(Collider2D))]
 public class PlayerAutoSwitch : MonoBehaviour

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using ExtensionMethods;
 
 [RequireComponent(typeof(PlayerMovement))]
 [RequireComponent(typeof(LateColorSwitchBoost))]

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using ExtensionMethods;
 
 /// <summary>
 /// Sets the game's time scale directly or eases it to a target. The easing runs on unscaled time,
@@ -9,6 +8,8 @@ using ExtensionMethods;
 public class TimeManager : Singleton<TimeManager>
 {
 	private const float kTweenDuration = 0.3f;
+
+	private Coroutine _tweenCoroutine;
 
 	/// <summary>
 	/// Setting it stops any easing in progress.
@@ -21,7 +22,7 @@ public class TimeManager : Singleton<TimeManager>
 		}
 		set
 		{
-			StopCoroutine(nameof(TweenToTimeScaleCoroutine));
+			StopTween();
 			Time.timeScale = value;
 		}
 	}
@@ -36,7 +37,17 @@ public class TimeManager : Singleton<TimeManager>
 	/// </summary>
 	public void TweenToTimeScale(float timeScale)
 	{
-		this.StartUniqueCoroutine(TweenToTimeScaleCoroutine, timeScale);
+		StopTween();
+		_tweenCoroutine = StartCoroutine(TweenToTimeScaleCoroutine(timeScale));
+	}
+
+	private void StopTween()
+	{
+		if (_tweenCoroutine != null)
+		{
+			StopCoroutine(_tweenCoroutine);
+			_tweenCoroutine = null;
+		}
 	}
 
 	private IEnumerator TweenToTimeScaleCoroutine(float timeScale)
@@ -52,5 +63,6 @@ public class TimeManager : Singleton<TimeManager>
 		}
 
 		Time.timeScale = timeScale;
+		_tweenCoroutine = null;
 	}
 }

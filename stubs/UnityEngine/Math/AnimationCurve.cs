@@ -27,8 +27,6 @@ namespace UnityEngine
 			System.Array.Sort(_keys, (a, b) => a.time.CompareTo(b.time));
 		}
 
-		public Keyframe[] keys => (Keyframe[])_keys.Clone();
-
 		// From (timeStart, valueStart) to (timeEnd, valueEnd) with flat ends.
 		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
 			new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));

@@ -24,6 +24,9 @@ namespace UnityEngine
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
 
+		// Every channel, alpha too, times b.
+		public static Color operator *(Color a, float b) => new Color(a.r * b, a.g * b, a.b * b, a.a * b);
+
 		// Hue, saturation and value, each 0..1, of an RGB colour.
 		public static void RGBToHSV(Color rgb, out float H, out float S, out float V)
 		{
