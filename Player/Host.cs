@@ -57,7 +57,7 @@ public class Host
                 break;
             case "toggle": Find<Toggle>(a[1], t => t.isOn = a[2] == "on"); break;
             case "slide": Find<Slider>(a[1], s => s.value = F(2)); break;
-            case "key": Input.PressButton(a[1]); Engine.Frame(); break;
+            case "key": foreach (var b in a[1].Split('+')) Input.PressButton(b); Engine.Frame(); break;
             case "tap": Touch(a[1] == "left", Engine.FrameTime); break;
             case "hold": Touch(a[1] == "left", F(2)); break;
             case "fingers":

@@ -271,11 +271,12 @@ public class AchievementsManager
 		bf.Binder = new AchievementsDynamicDataBinder( );
 		try
 		{
-			// Any read or type failure is treated as no saved record; the stream is not closed if
-			// deserialization throws.
-			FileStream file = File.Open( path, FileMode.Open );
-			achievementsDynamicData = (AchievementsDynamicData)bf.Deserialize( file );
-			file.Close( );
+			// Any read or type failure is treated as no saved record; the stream is closed either
+			// way.
+			using( FileStream file = File.Open( path, FileMode.Open ) )
+			{
+				achievementsDynamicData = (AchievementsDynamicData)bf.Deserialize( file );
+			}
 		}
 		catch
 		{

@@ -130,9 +130,9 @@ public class GameDataManager : PersistentSingleton<GameDataManager> {
     GameDynamicData gameDynamicData = null;
     BinaryFormatter binaryFormatter = new BinaryFormatter();
     try {
-      FileStream fileStream = File.Open(filePath, FileMode.Open);
-      gameDynamicData = (GameDynamicData)binaryFormatter.Deserialize(fileStream);
-      fileStream.Close();
+      using (FileStream fileStream = File.Open(filePath, FileMode.Open)) {
+        gameDynamicData = (GameDynamicData)binaryFormatter.Deserialize(fileStream);
+      }
     } catch {
       gameDynamicData = null;
     }

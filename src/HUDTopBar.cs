@@ -32,7 +32,7 @@ public class HUDTopBar : MonoBehaviour
             _stringBuilder.AppendNumber(intSeconds);
             _stringBuilder.Append(".");
 
-            int restOfSeconds = Mathf.Clamp(Mathf.RoundToInt((value - intSeconds) * 100), 0, 100);
+            int restOfSeconds = Mathf.Clamp(Mathf.RoundToInt((value - intSeconds) * 100), 0, 99);
             if (restOfSeconds < 10)
             {
                 _stringBuilder.Append("0");

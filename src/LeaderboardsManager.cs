@@ -79,6 +79,7 @@ public class LeaderboardsManager : PersistentSingleton<LeaderboardsManager>
     public void leaderboardFailHandler(string leaderboardID, string error)
     {
         GPGManager.loadScoresFailedEvent -= leaderboardFailHandler;
+        GPGManager.loadScoresSucceededEvent -= leaderboardSucceedSocial;
     }
 
     public void leaderboardSucceedSocial(List<GPGScore> scores)
@@ -104,6 +105,7 @@ public class LeaderboardsManager : PersistentSingleton<LeaderboardsManager>
         }
 
         var combinedLeaderboard = new CombinedLeaderboard(socialScores, scores);
+        _leaderboards[currentLeaderboardLoading] = combinedLeaderboard;
         GPGManager.loadScoresSucceededEvent -= leaderboardSucceedPublic;
 
         if (completionCallback != null)

@@ -73,9 +73,17 @@ public class LevelPanel : MonoBehaviour {
 			float positiveLevelTime = Mathf.Abs(_levelTime);
 			var minutes = Mathf.FloorToInt(positiveLevelTime) / 60;
 			var seconds = Mathf.FloorToInt(positiveLevelTime) % 60;
-			// Milliseconds are rounded, so a fraction of .9996 prints as 1000, e.g. 59.9996 shows
-			// "0:59.1000".
+			// Milliseconds are rounded; 1000 carries into seconds and minutes, e.g. 59.9996 shows
+			// "1:00.000".
 			var milliseconds = Mathf.RoundToInt((positiveLevelTime - Mathf.Floor(positiveLevelTime)) * 1000);
+			if(milliseconds >= 1000) {
+				milliseconds = 0;
+				seconds++;
+				if(seconds >= 60) {
+					seconds = 0;
+					minutes++;
+				}
+			}
 			// A negative time prints with a leading minus and its absolute value, e.g. -65.25
 			// shows "-1:05.250".
 			_timeText.text = string.Format("{0}{1}:{2:00}.{3:000}", _levelTime < 0 ? "-" : string.Empty, minutes, seconds, milliseconds);

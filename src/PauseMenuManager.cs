@@ -35,6 +35,7 @@ public class PauseMenuManager : MonoBehaviour
 		}
 		
 		_showMenu = true;
+		backCount = 0;
 		
 		LevelDynamicData levelDynamicData = PersistentSingleton<GameDataManager>.Instance.LevelDynamicDataForCurrentPlayer(worldNum, levelNum);
 		LevelStaticData levelStaticData = PersistentSingleton<GameDataManager>.Instance.LevelStaticData(worldNum, levelNum);
@@ -127,7 +128,7 @@ public class PauseMenuManager : MonoBehaviour
             backCount += 1;
             
             // Back must be pressed twice while the menu is open before it continues. The counter
-            // is not reset when the menu hides, so one press can carry over to the next pause.
+            // starts again each time the menu shows.
             if (backCount > 1)
             {
                 backCount = 0;

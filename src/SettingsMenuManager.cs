@@ -23,6 +23,7 @@ public class SettingsMenuManager : MonoBehaviour
 		Check.Null(_faceCamButton);
 		Check.Null(_faceCamCheckmarkImage);
 
+		_screenRecordingToggle.isOn = LocalSettings.ScreenRecording;
 		PersistentSingleton<MenuSoundManager>.Instance.PlayMenuMoveTransition();
 	}
 

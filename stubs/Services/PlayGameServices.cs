@@ -22,6 +22,11 @@ namespace Prime31
 		public static event Action<string, string> loadScoresFailedEvent;
 		public static event Action<List<GPGScore>> loadScoresSucceededEvent;
 
+		internal static void Clear()
+		{
+			authenticationFailedEvent = null; authenticationSucceededEvent = null; userSignedOutEvent = null;
+			loadScoresFailedEvent = null; loadScoresSucceededEvent = null;
+		}
 		internal static void RaiseAuthenticationSucceeded(string userId) => authenticationSucceededEvent?.Invoke(userId);
 		internal static void RaiseUserSignedOut() => userSignedOutEvent?.Invoke();
 		internal static void RaiseLoadScoresFailed(string leaderboardId, string error) => loadScoresFailedEvent?.Invoke(leaderboardId, error);
@@ -33,10 +38,26 @@ namespace Prime31
 		const string PlayerId = "local-player";
 		const string PlayerName = "Player";
 
-		// Kept for the whole run (the service's side): signing out does not clear achievements or scores.
-		static bool signedIn;
-		static readonly List<string> unlockedAchievements = new List<string>();
-		static readonly Dictionary<string, long> bestScores = new Dictionary<string, long>();
+		// Kept while the data folder stays the same (one device): signing out does not clear
+		// achievements or scores; a new data folder is a new device with a new app.
+		static string folder;
+		static bool _signedIn;
+		static readonly List<string> _unlockedAchievements = new List<string>();
+		static readonly Dictionary<string, long> _bestScores = new Dictionary<string, long>();
+
+		static bool signedIn { get { Device(); return _signedIn; } set { Device(); _signedIn = value; } }
+		static List<string> unlockedAchievements { get { Device(); return _unlockedAchievements; } }
+		static Dictionary<string, long> bestScores { get { Device(); return _bestScores; } }
+
+		static void Device()
+		{
+			if (folder == UnityEngine.Application.persistentDataPath) return;
+			folder = UnityEngine.Application.persistentDataPath;
+			_signedIn = false;
+			_unlockedAchievements.Clear();
+			_bestScores.Clear();
+			GPGManager.Clear();
+		}
 
 		internal static bool SignedIn => signedIn;
 

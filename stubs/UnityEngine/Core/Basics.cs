@@ -206,8 +206,9 @@ namespace UnityEngine
         public static int touchCount => _touches.Count;
         public static Touch[] touches => _touches.ToArray();
         public static Touch GetTouch(int index) => _touches[index];
-        public static bool GetMouseButton(int button) => _mouse[button];
-        public static bool GetMouseButtonDown(int button) => _mouseDown[button];
+        // A touch also counts as the left mouse button, as Unity's simulateMouseWithTouches (on by default) makes it.
+        public static bool GetMouseButton(int button) => _mouse[button] || button == 0 && _touches.Count > 0;
+        public static bool GetMouseButtonDown(int button) => _mouseDown[button] || button == 0 && _touches.Any(t => t.phase == TouchPhase.Began);
         public static Vector3 mousePosition;
 
         // ---- the host's side ----

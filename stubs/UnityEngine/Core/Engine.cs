@@ -23,10 +23,11 @@ namespace UnityEngine
         public static Action<string> LogWriter = Console.WriteLine;
         public static void Log(string line) => LogWriter?.Invoke(line);
 
-        /// <summary>Drops every object, time, scene, input and listener: a fresh engine for the next run.</summary>
+        /// <summary>Destroys every object, as at the end of a run, and drops time, scene, input and
+        /// listeners: a fresh engine for the next run.</summary>
         public static void Reset()
         {
-            foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
+            foreach (var go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
             objects.Clear(); destroys.Clear(); endOfFrame.Clear(); afterFixed.Clear();
             pendingScene = null;
             Time.Reset();

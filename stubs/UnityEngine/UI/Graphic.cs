@@ -10,7 +10,10 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text = string.Empty;
+        string _text = string.Empty;
+
+        // A null text shows nothing.
+        public string text { get => _text; set => _text = value ?? string.Empty; }
     }
 
     public class Image : Graphic

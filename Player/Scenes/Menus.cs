@@ -1,0 +1,154 @@
+// The menu scenes: Intro, MainMenu, Settings, Help, HintMenu, Demo, MobileDemo, and the debug scenes
+// IconCreator and ShakeTest.
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Make = Build;
+
+public static partial class Scenes
+{
+    /// <summary>The menu track: one asset, so MusicStarter sees it already playing in the next menu scene.</summary>
+    internal static readonly AudioClip MenuMusicClip = Make.Clip("menu_music");
+
+    static GameObject MenuLabel(GameObject parent, string key, string name = "Text")
+    {
+        var go = Make.Go(name, parent);
+        go.Add<LocalizedColorUIText>().Set("_key", key);
+        return go;
+    }
+
+    static Button MenuButton(string name, GameObject parent, object handler, string key)
+    {
+        var button = Make.Button(name, parent, handler);
+        if (key != null) MenuLabel(button.gameObject, key);
+        return button;
+    }
+
+    static void BuildIntro() => Make.Go("Intro").Add<IntroController>();
+
+    static void BuildMainMenu()
+    {
+        Make.Go("EventSystem").Add<EventSystem>();
+        var menu = Make.Go("MainMenu");
+        var manager = menu.Add<MainMenuManager>();
+        MenuButton("StartButton", menu, manager, "MainMenuPlay");
+        MenuButton("SettingsButton", menu, manager, "MainMenuSettings");
+        manager.Set("_animator", menu.Anim())
+            .Set("_gameCenterButton", MenuButton("GameCenterButton", menu, manager, "MainMenuAchievements"))
+            .Set("_everyplayButton", MenuButton("EveryplayButton", menu, manager, null));
+
+        var character = Make.Go("Character", menu);
+        var color = character.Add<PlayerColor>();
+        color._redGroundTag = kRed; // the level's tags
+        color._blueGroundTag = kBlue;
+        color._neutralGroundTag = kNeutral;
+        character.Add<MainMenuCharacterController>()._playerColor = color;
+
+        var everyplay = Make.Go("EveryplayMenu", menu);
+        var everyplayMenu = everyplay.Add<EveryplayMenuController>().Set("_animator", everyplay.Anim());
+        Make.Button("CloseButton", everyplay, everyplayMenu);
+
+        Make.Go("Music").Add<MusicStarter>().Set("_musicAudioClips", new[] { MenuMusicClip })
+            .Set("_volume", 0.6f).Set("_startOnlyIfNotAlreadyPlaying", true);
+        Make.Activate();
+        EventSystem.current.SetSelectedGameObject(menu);
+    }
+
+    static void BuildSettings()
+    {
+        var main = Make.Go("Main");
+        var manager = main.Add<SettingsMenuManager>().Set("_animator", main.Anim());
+        MenuLabel(main, "SettingsTitle", "Title");
+        MenuButton("BackButton", main, manager, "SettingsBack");
+        MenuButton("ResetProgressButton", main, manager, "SettingsResetProgress");
+        MenuButton("CreditsButton", main, manager, "SettingsCredits");
+        MenuButton("HelpButton", main, manager, "SettingsHelp");
+        MenuButton("MoreGamesButton", main, manager, "SettingsMoreGames");
+        var faceCam = MenuButton("FaceCamButton", main, manager, null);
+        var checkmark = Make.Image("Checkmark", faceCam.gameObject);
+        checkmark.enabled = false;
+        manager.Set("_faceCamButton", faceCam).Set("_faceCamCheckmarkImage", checkmark);
+
+        var music = Make.Go("MusicSlider", main);
+        music.Add<MusicVolumeSliderController>().Set("_slider", music.Add<Slider>());
+        MenuLabel(music, "SettingsMusic", "Label");
+        var sound = Make.Go("SoundSlider", main);
+        sound.Add<SoundVolumeSliderController>().Set("_slider", sound.Add<Slider>());
+        MenuLabel(sound, "SettingsSound", "Label");
+
+        var battery = Make.Go("BatterySaverToggle", main);
+        battery.Add<BatterySaverToggleController>().Set("_toggle", battery.Add<Toggle>()).Set("_text", Make.Text("Label", battery));
+        var googlePlay = Make.Go("GooglePlayToggle", main);
+        googlePlay.Add<GooglePlayToggle>().Set("_toggle", googlePlay.Add<Toggle>());
+        MenuLabel(googlePlay, "SettingsGooglePlay", "Label");
+        var recording = Make.Go("ScreenRecordingToggle", main).Add<Toggle>();
+        recording.onValueChanged.AddListener(_ => manager.ScreenRecordingToggleValueHasChanged());
+        MenuLabel(recording.gameObject, "SettingsScreenRecording", "Label");
+        manager.Set("_screenRecordingToggle", recording);
+
+        var dialogue = Make.Go("ResetDialogue", main);
+        MenuLabel(dialogue, "SettingsResetProgressQuestion", "Question");
+        foreach (var (name, reset, key) in new[] { ("ResetYesButton", true, "SettingsYes"), ("ResetNoButton", false, "SettingsNo") })
+        {
+            var button = Make.Go(name, dialogue).Add<Button>();
+            button.onClick.AddListener(() => manager.ResetDialogueButtonPressed(reset));
+            MenuLabel(button.gameObject, key);
+        }
+
+        var credits = Make.Go("Credits", main, typeof(RectTransform));
+        var content = Make.Go("Content", credits, typeof(RectTransform));
+        ((RectTransform)content.transform).sizeDelta = new Vector2(100, 2000);
+        credits.Add<CreditsController>().GetComponent<ScrollRect>().content = (RectTransform)content.transform;
+        content.Add<CreditsText>().Set("_text", Make.Text("CreditsText", content));
+        MenuButton("CreditsBackButton", credits, manager, "SettingsBack");
+    }
+
+    static void BuildHelp()
+    {
+        var help = Make.Go("Help");
+        var manager = help.Add<HelpMenuManager>().Set("_animator", help.Anim());
+        foreach (var key in new[] { "HelpTitle", "HelpJump", "HelpSwitch", "HelpGround", "HelpObjectives", "HelpChameleons" })
+            MenuLabel(help, key, key.Substring(4));
+        MenuButton("BackButton", help, manager, "SettingsBack");
+    }
+
+    static void BuildHintMenu()
+    {
+        var menu = Make.Go("HintMenu");
+        var manager = menu.Add<HintMenuManager>();
+        manager._animator = menu.Anim();
+        MenuLabel(menu, "HintTitle", "Title");
+        (manager._speedUpPickupsHint = MenuLabel(menu, "HintSpeedUpPickups", "SpeedUpPickupsHint")).SetActive(false);
+        (manager._lateSolorSwitchHint = MenuLabel(menu, "HintLateColorSwitch", "LateColorSwitchHint")).SetActive(false);
+        MenuButton("OkButton", menu, manager, "HintOk");
+    }
+
+    static void BuildDemo() => DemoMenu(DemoMenuManager.DemoTypeEnum.Desktop);
+
+    static void BuildMobileDemo() => DemoMenu(DemoMenuManager.DemoTypeEnum.Mobile);
+
+    static void DemoMenu(DemoMenuManager.DemoTypeEnum type)
+    {
+        var menu = Make.Go("DemoMenu");
+        var manager = menu.Add<DemoMenuManager>().Set("_animator", menu.Anim()).Set("_demoType", type)
+            .Set("_prevBestTimeText", Make.Text("PrevBestTimeText", menu)).Set("_hideCursor", type == DemoMenuManager.DemoTypeEnum.Desktop);
+        MenuButton("TrainingButton", menu, manager, "DemoTraining");
+        MenuButton("CompetitionButton", menu, manager, "DemoCompetition");
+    }
+
+    static void BuildIconCreator()
+    {
+        var target = Make.Go("Target");
+        var camera = Make.Go("Camera").Add<Camera>();
+        camera.gameObject.tag = "MainCamera";
+        Make.Go("IconCreator").Add<IconCreator>().Set("_camera", camera).Set("_target", target.transform);
+    }
+
+    static void BuildShakeTest()
+    {
+        Make.Go("Target").transform.position = new Vector3(0, 0, 5);
+        var camera = Make.Go("Camera", Make.Go("CameraRig")).Add<Camera>();
+        camera.gameObject.tag = "MainCamera";
+        Make.Go("ShakeTest").Add<ShakeTest>()._shaker = camera.gameObject.Add<Shaker>();
+    }
+}
