@@ -12,6 +12,9 @@ public static partial class Scenes
 	const int kGround = 8, kPlayer = 9, kGate = 10, kArea = 11, kUnblurred = 12, kOverlay = 13;
 	const string kRed = "RedGround", kBlue = "BlueGround", kNeutral = "NeutralGround";
 
+	// One asset, so the track plays on when the level starts again.
+	static readonly AudioClip LevelMusicClip = B.Clip("level_music");
+
 	static LayerMask Mask(int layer) => 1 << layer;
 	static Material Mat(Color c) => new Material(Shader.Find("Standard")) { color = c };
 	static ParticleSystem PS(string name, GameObject parent) => B.Go(name, parent).Add<ParticleSystem>();
@@ -57,7 +60,7 @@ public static partial class Scenes
 		var core = managers.Add<CoreManagers>();
 		managers.Add<GlobalEffects>()._circlePS = PS("CirclePS", managers);
 		B.Go("MusicObserver", managers, typeof(AudioSource), typeof(MusicObserver));
-		managers.Add<MusicStarter>().Set("_musicAudioClips", Clips("level_music")).Set("_volume", 0.8f);
+		managers.Add<MusicStarter>().Set("_musicAudioClips", new[] { LevelMusicClip }).Set("_volume", 0.8f).Set("_startOnlyIfNotAlreadyPlaying", true);
 		var sounds = B.Go("GameSoundManager", managers, typeof(AudioSource));
 		SkatingSoundController Loop(string name)
 		{
@@ -123,7 +126,7 @@ public static partial class Scenes
 		Deco("MoveInCircle", 10f, 5f).Add<MoveInCircle>().Set("_radius", 1f).Set("_speed", 1f);
 		Deco("MoveInDirection", 20f, 6f, 8f).Add<MoveInDirection>()._direction = new Vector3(-0.3f, 0f, 0f);
 		var hanging = Deco("RotateBySpeed", 14f, 4f);
-		hanging.Add<Rigidbody>();
+		hanging.Add<Rigidbody>().velocity = new Vector3(0.5f, 0f, 0f);
 		hanging.Add<RotateBySpeed>()._rigidbody = hanging.GetComponent<Rigidbody>();
 		var turn = Deco("RotateByPlayerDistance", x3 - 2f, 3f).Add<RotateByPlayerDistance>();
 		turn._endRotation = new Vector3(0f, 0f, 90f);

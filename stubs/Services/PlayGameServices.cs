@@ -24,7 +24,7 @@ namespace Prime31
 
 		internal static void Clear()
 		{
-			authenticationFailedEvent = null; authenticationSucceededEvent = null; userSignedOutEvent = null;
+			authenticationSucceededEvent = null; userSignedOutEvent = null;
 			loadScoresFailedEvent = null; loadScoresSucceededEvent = null;
 		}
 		internal static void RaiseAuthenticationSucceeded(string userId) => authenticationSucceededEvent?.Invoke(userId);

@@ -17,7 +17,6 @@ namespace UnityEngine
         static readonly List<Coroutine> endOfFrame = new List<Coroutine>(), afterFixed = new List<Coroutine>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static string pendingScene;
-        static int order;
 
         /// <summary>Where log lines go (the host's log); one line a call.</summary>
         public static Action<string> LogWriter = Console.WriteLine;
@@ -413,7 +412,7 @@ namespace UnityEngine
                     return copy;
             }
             var type = value.GetType();
-            if (type.IsValueType || !type.IsSerializable && !type.IsDefined(typeof(SerializableAttribute))) return value;
+            if (type.IsValueType || !type.IsSerializable) return value;
             var clone = Activator.CreateInstance(type, true);
             for (var t = type; t != null && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

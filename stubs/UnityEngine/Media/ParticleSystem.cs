@@ -25,7 +25,7 @@ namespace UnityEngine
         public bool isPlaying => _playing;
 
         public void Play() => _playing = true;
-        public void Emit(int count) => _count += count;
-        public void Emit(EmitParams emitParams, int count) => _count += count;
+        public void Emit(int count) => _count += System.Math.Max(count, 0);
+        public void Emit(EmitParams emitParams, int count) => _count += System.Math.Max(count, 0);
     }
 }
