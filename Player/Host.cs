@@ -131,7 +131,7 @@ public class Host
         yield return "scene " + SceneManager.GetActiveScene().name;
         foreach (var c in Engine.Components<Component>())
         {
-            if (c is Behaviour b && !b.enabled) continue;
+            if (c is Behaviour b && !b.enabled || !Seen(c.transform)) continue;
             switch (c)
             {
                 case Text t: yield return "text " + Path(c.transform) + ": " + t.text.Replace("\n", "\\n"); break;
@@ -142,6 +142,9 @@ public class Host
         }
         foreach (var l in Scenes.ShowLevel()) yield return l;
     }
+
+    // Hidden panels (a CanvasGroup at alpha 0 above) are not on screen.
+    static bool Seen(Transform t) => t == null || (t.GetComponent<CanvasGroup>() is not CanvasGroup g || g.alpha > 0) && Seen(t.parent);
 
     static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 }

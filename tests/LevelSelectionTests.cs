@@ -8,7 +8,7 @@ using Xunit;
 
 public class LevelSelectionTests
 {
-    const string Panel = "text LevelSelection/ScrollView/Container/LevelPanel/Content/";
+    const string Panel = "text LevelSelection/ScrollView/Container/LevelPanel(Clone)/Content/";
 
     static GameDataManager Data => PersistentSingleton<GameDataManager>.Instance;
 

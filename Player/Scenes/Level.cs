@@ -287,6 +287,7 @@ public static partial class Scenes
 		var menuGo = B.Go("PauseMenu", hud);
 		var menu = menuGo.Add<PauseMenuManager>();
 		menu._animator = menuGo.Anim();
+		PanelAnimation.Follow(menuGo, menu._animator, "ShowMenu");
 		PauseObjective Objective(int i)
 		{
 			var o = B.Go("Objective" + i, menuGo).Add<PauseObjective>();
@@ -344,6 +345,7 @@ public static partial class Scenes
 		screen._tutorialAnimation = B.Go("Animation", screen.gameObject).Add<ShowHideAnimationController>();
 		screen._tutorialUIAnimation = B.Go("UI", screen.gameObject).Add<ShowHideAnimationController>();
 		var ui = screen._tutorialUIAnimation.gameObject;
+		PanelAnimation.Follow(ui, ui.Anim(), "Show");
 		Label("Title", ui, "TutorialScreenTitle");
 		Label("Text", ui, "TutorialScreenText");
 		Label("Label", B.Button("CloseButton", ui, screenManager).gameObject, "TutorialScreenClose");

@@ -87,6 +87,7 @@ public static partial class Scenes
         manager.Set("_screenRecordingToggle", recording);
 
         var dialogue = Make.Go("ResetDialogue", main);
+        PanelAnimation.Follow(dialogue, main.GetComponent<Animator>(), "ShowResetDialogue");
         MenuLabel(dialogue, "SettingsResetProgressQuestion", "Question");
         foreach (var (name, reset, key) in new[] { ("ResetYesButton", true, "SettingsYes"), ("ResetNoButton", false, "SettingsNo") })
         {
@@ -97,6 +98,7 @@ public static partial class Scenes
 
         var credits = Make.Go("Credits", main, typeof(RectTransform));
         var content = Make.Go("Content", credits, typeof(RectTransform));
+        PanelAnimation.Follow(credits, main.GetComponent<Animator>(), "ShowCredits");
         ((RectTransform)content.transform).sizeDelta = new Vector2(100, 2000);
         credits.Add<CreditsController>().GetComponent<ScrollRect>().content = (RectTransform)content.transform;
         content.Add<CreditsText>().Set("_text", Make.Text("CreditsText", content));

@@ -42,7 +42,6 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = go;
-            c.name = go.name;
             go.components.Add(c);
             return c;
         }

@@ -10,7 +10,13 @@ namespace UnityEngine
 
     public class Object
     {
-        public string name;
+        string _name;
+        /// <summary>A component's name is its object's name.</summary>
+        public string name
+        {
+            get => this is Component c && c.gameObject is GameObject go ? go.name : _name;
+            set { if (this is Component c && c.gameObject is GameObject go) go.name = value; else _name = value; }
+        }
         public HideFlags hideFlags;
         internal bool destroyed;
 
