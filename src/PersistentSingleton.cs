@@ -3,27 +3,15 @@ using UnityEngine;
 /// <summary>
 /// Like Singleton, but the instance's object is kept across scene loads.
 /// </summary>
-public class PersistentSingleton<T> : MonoBehaviour where T : MonoBehaviour
+public class PersistentSingleton<T> : Singleton<T> where T : MonoBehaviour
 {
-	private static T _instance;
-
-	public static T Instance
+	public static new T Instance
 	{
 		get
 		{
-			if (_instance == null)
-			{
-				_instance = FindObjectOfType<T>();
-
-				if (_instance == null)
-				{
-					_instance = new GameObject(typeof(T).Name).AddComponent<T>();
-				}
-
-				DontDestroyOnLoad(_instance.gameObject);
-			}
-
-			return _instance;
+			T instance = Singleton<T>.Instance;
+			DontDestroyOnLoad(instance.gameObject);
+			return instance;
 		}
 	}
 
