@@ -172,7 +172,7 @@ public class MenuTests
         Assert.Empty(s.Errors);
     }
 
-    // Faults: the screen-recording toggle never shows the kept setting; the demo's volume keys leave 0..1.
+    // The screen-recording toggle shows the kept setting.
     [Fact]
     public void SettingsShowTheKeptScreenRecordingSetting()
     {

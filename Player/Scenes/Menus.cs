@@ -46,6 +46,7 @@ public static partial class Scenes
 
         var everyplay = Make.Go("EveryplayMenu", menu);
         var everyplayMenu = everyplay.Add<EveryplayMenuController>().Set("_animator", everyplay.Anim());
+        PanelAnimation.Follow(everyplay, everyplay.GetComponent<Animator>(), "Show");
         Make.Button("CloseButton", everyplay, everyplayMenu);
 
         Make.Go("Music").Add<MusicStarter>().Set("_musicAudioClips", new[] { MenuMusicClip })
