@@ -49,7 +49,7 @@ public class Host
         {
             case "wait": Engine.Run(F(1)); break;
             case "click":
-                var buttons = Live<Button>().Where(b => b.name == a[1] && b.IsInteractable()).ToArray();
+                var buttons = Live<Button>().Where(b => b.name == a[1] && b.IsInteractable() && EventSystem.current.isActiveAndEnabled).ToArray();
                 int n = a.Length > 2 ? int.Parse(a[2]) : 1;
                 if (n > buttons.Length) { _output("error no button " + a[1]); break; }
                 buttons[n - 1].onClick.Invoke();
@@ -109,16 +109,16 @@ public class Host
         Engine.Frame();
     }
 
-    // A finger drags the scroll view a third of the screen over ten frames.
+    // A finger drags the scroll view a tenth of the screen over twenty frames.
     static void Swipe(int direction)
     {
         var scroll = Live<ScrollRect>().FirstOrDefault();
-        if (scroll == null) return;
+        if (scroll == null || !EventSystem.current.isActiveAndEnabled) return;
         var data = new PointerEventData(EventSystem.current) { position = new Vector2(Screen.width / 2, Screen.height / 2) };
         ExecuteEvents.Execute(scroll.gameObject, data, ExecuteEvents.beginDragHandler);
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < 20; i++)
         {
-            data.position += new Vector2(direction * Screen.width / 30f, 0);
+            data.position += new Vector2(direction * Screen.width / 200f, 0);
             ExecuteEvents.Execute(scroll.gameObject, data, ExecuteEvents.dragHandler);
             Engine.Frame();
         }

@@ -195,9 +195,11 @@ public class GameplayManager : MonoBehaviour {
 		var coinManager = Singleton<CoinManager>.Instance;
 		var crystalManager = Singleton<CrystalManager>.Instance;
 		var gameDataManager = PersistentSingleton<GameDataManager>.Instance;
-		// Without a colour switch counts only when the saved data already allows it.
-		bool noColorSwitch = _oldLevelDynamicData.CanCompleteNoColorSwitchObjective && !_playerController.ColorSwitchWasUsed;
-		var levelDynamicData = new LevelDynamicData (true, 1f, coinManager.AllCoinsPicked, crystalManager.AllCrystalsPicked, noColorSwitch, _elapsedTime);
+		// Tutorials have no objectives. Without a colour switch counts only when the saved data
+		// already allows it.
+		bool objectives = !gameDataManager.LevelStaticData (_worldNum, _levelNum).IsTutorial;
+		bool noColorSwitch = objectives && _oldLevelDynamicData.CanCompleteNoColorSwitchObjective && !_playerController.ColorSwitchWasUsed;
+		var levelDynamicData = new LevelDynamicData (true, 1f, objectives && coinManager.AllCoinsPicked, objectives && crystalManager.AllCrystalsPicked, noColorSwitch, _elapsedTime);
 		gameDataManager.SetLevelDynamicDataForCurrentPlayer (_worldNum, _levelNum, GameDataManager.MergeLevelDynamicData (_oldLevelDynamicData, levelDynamicData));
 		LevelCompleteSetup.Setup (_worldNum, _levelNum, _elapsedTime, coinManager.NumberOfPickedCoins, coinManager.NumberOfCoins, crystalManager.NumberOfPickedCrystals, crystalManager.NumberOfCrystals, _oldLevelDynamicData);
 		// Scores are times in milliseconds.

@@ -105,7 +105,7 @@ public class LevelCompleteTests
         Assert.Contains("service PlayGameServices.loadScoresForLeaderboard leaderboard_level11 AllTime true false", log);
         var show = g.Show();
         Assert.Contains(Root + "Leaderboard/LeaderboardNamesText: 1 - Player", show);
-        Assert.Contains(Root + "Leaderboard/LeaderboardTimesText: 3210", show);
+        Assert.Contains(Root + "Leaderboard/LeaderboardTimesText: 0:03.210", show);
         Assert.Equal(1f, Alpha("FriendsButton"));
         g.Do("click EveryoneButton");
         Assert.Equal(0.3f, Alpha("FriendsButton"));

@@ -100,11 +100,11 @@ public class LevelSelectionTests
         });
         var show = g.Show();
         Assert.Contains(Panel + "Leaderboard/NamesText: 1 - Player", show);
-        Assert.Contains(Panel + "Leaderboard/TimesText: 1234", show);
+        Assert.Contains(Panel + "Leaderboard/TimesText: 0:01.234", show);
         Assert.Equal(0.3f, Alpha("EveryoneButton"));
         g.Do("click EveryoneButton");
         Assert.Equal((1f, 0.3f), (Alpha("EveryoneButton"), Alpha("FriendsButton")));
-        Assert.Contains(Panel + "Leaderboard/TimesText: 1234", g.Show());
+        Assert.Contains(Panel + "Leaderboard/TimesText: 0:01.234", g.Show());
         g.Quit();
 
         new Game("LevelSelection", g.Data).Do("wait 1");

@@ -32,7 +32,7 @@ public class LevelTests
 		log = g.Do(Then("wait 0.6", "tap left", "wait 9"));
 		Assert.Contains("scene LevelComplete", log);
 		Assert.DoesNotContain(log, l => l.StartsWith("sound skate_pickup")); // the skate waits for an objective
-		Assert.True(Saved.IsFinished && Saved.Objective(O.Coins) && Saved.Objective(O.Crystals) && !Saved.Objective(O.NoColorSwitch));
+		Assert.True(Saved.IsFinished && Saved.NumberOfCompletedObjectives == 0); // a tutorial has no objectives
 		Assert.Equal(1f, Saved.Progress);
 		Assert.InRange(Saved.Time, 10f, 20f);
 		Assert.Empty(g.Errors);
@@ -167,11 +167,11 @@ public class LevelTests
 	[Fact]
 	public void ObjectivesOpenTheSkateForItsTimeAndTheLockedPlatform()
 	{
-		var g = new Game("Level01");
-		PersistentSingleton<GameDataManager>.Instance.SetLevelDynamicDataForCurrentPlayer(0, 0, new LevelDynamicData(true, 1f, true, true, false, 15f));
+		var g = new Game("Level05");
+		PersistentSingleton<GameDataManager>.Instance.SetLevelDynamicDataForCurrentPlayer(0, 4, new LevelDynamicData(true, 1f, true, true, false, 15f));
 		g.Quit();
-		g = new Game("Level01", g.Data);
-		var log = g.Do("wait 2", "click CloseButton", "wait 3", "tap right", "wait 2.5", "tap right", "wait 1.7");
+		g = new Game("Level05", g.Data);
+		var log = g.Do("wait 3", "tap right", "wait 1.9", "tap right", "wait 1.4");
 		Assert.Contains("sound skate_pickup 0.80", log);
 		var slider = Line(g, "slider HUD/SkateIndicator/Bar/Slider");
 		Assert.InRange(float.Parse(slider.Split(' ')[2], CultureInfo.InvariantCulture), 0.7f, 0.95f);
@@ -180,7 +180,7 @@ public class LevelTests
 		g.Do("wait 2.5");
 		Assert.DoesNotContain(g.Show(), l => l.StartsWith("slider"));
 		Assert.Contains("scene LevelComplete", g.Do("wait 5"));
-		Assert.True(Saved.Objective(O.NoColorSwitch));
+		Assert.True(PersistentSingleton<GameDataManager>.Instance.LevelDynamicDataForCurrentPlayer(0, 4).Objective(O.NoColorSwitch));
 		Assert.Empty(g.Errors);
 	}
 }

@@ -32,9 +32,11 @@ public static partial class Scenes
 			fade._text = text;
 			fade._canvasGroup = text.gameObject.Add<CanvasGroup>();
 			circles[i] = circle.Add<LevelCompleteCircle>().Set("_animator", circle.Add<Animator>()).Set("_progressText", fade);
+			PanelAnimation.Follow(circle, animator, "ShowObjectives");
 		}
 
 		var leaderboard = B.Go("Leaderboard", root).Add<LevelCompleteLeaderboard>();
+		PanelAnimation.Follow(leaderboard.gameObject, animator, "ShowLeaderboard");
 		leaderboard.Set("_leaderboardNamesText", B.Text("LeaderboardNamesText", leaderboard.gameObject))
 			.Set("_leaderboardTimesText", B.Text("LeaderboardTimesText", leaderboard.gameObject))
 			.Set("_friendsButton", B.Button("FriendsButton", leaderboard.gameObject, leaderboard))

@@ -1,6 +1,8 @@
 // Stand-in for Prime31's Play Games plugin: a local player's sign-in, unlocked achievements and best scores, no other players.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 
 namespace Prime31
@@ -38,8 +40,8 @@ namespace Prime31
 		const string PlayerId = "local-player";
 		const string PlayerName = "Player";
 
-		// Kept while the data folder stays the same (one device): signing out does not clear
-		// achievements or scores; a new data folder is a new device with a new app.
+		// The service's side, kept in a file of the data folder (one device): signing out does not
+		// clear achievements or scores; a new data folder is a new device with a new app.
 		static string folder;
 		static bool _signedIn;
 		static readonly List<string> _unlockedAchievements = new List<string>();
@@ -57,7 +59,16 @@ namespace Prime31
 			_unlockedAchievements.Clear();
 			_bestScores.Clear();
 			GPGManager.Clear();
+			if (File.Exists(Kept))
+				foreach (var line in File.ReadAllLines(Kept).Select(l => l.Split(' ')))
+					if (line[0] == "achievement") _unlockedAchievements.Add(line[1]);
+					else _bestScores[line[1]] = long.Parse(line[2], CultureInfo.InvariantCulture);
 		}
+
+		static string Kept => Path.Combine(folder, "PlayGameServices.txt");
+
+		static void Keep() => File.WriteAllLines(Kept, _unlockedAchievements.Select(a => "achievement " + a)
+			.Concat(_bestScores.Select(p => "score " + p.Key + " " + p.Value.ToString(CultureInfo.InvariantCulture))));
 
 		internal static bool SignedIn => signedIn;
 
@@ -86,10 +97,14 @@ namespace Prime31
 		{
 			ServiceLog.Print("PlayGameServices.unlockAchievement", achievementId, showsCompletionNotification);
 			if (signedIn && !unlockedAchievements.Contains(achievementId))
+			{
 				unlockedAchievements.Add(achievementId);
+				Keep();
+			}
 		}
 
-		// Keeps the lowest score per leaderboard (the boards hold times); needs a signed-in player.
+		// Keeps the lowest score per leaderboard (the boards hold times in milliseconds, shown as
+		// m:ss.fff); needs a signed-in player.
 		public static void submitScore(string leaderboardId, long score, string scoreTag)
 		{
 			ServiceLog.Print("PlayGameServices.submitScore", leaderboardId, score, scoreTag);
@@ -97,7 +112,10 @@ namespace Prime31
 				return;
 			long best;
 			if (!bestScores.TryGetValue(leaderboardId, out best) || score < best)
+			{
 				bestScores[leaderboardId] = score;
+				Keep();
+			}
 		}
 
 		// Answers at once: the kept scores ranked (friends or everyone alike: only the local player has one).
@@ -126,7 +144,7 @@ namespace Prime31
 		static IEnumerable<GPGScore> Ranked(string leaderboardId)
 		{
 			return bestScores.Where(p => p.Key == leaderboardId).OrderBy(p => p.Value)
-				.Select(p => new GPGScore { displayName = PlayerName, formattedScore = p.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) });
+				.Select(p => new GPGScore { displayName = PlayerName, formattedScore = TimeSpan.FromMilliseconds(p.Value).ToString(@"m\:ss\.fff", CultureInfo.InvariantCulture) });
 		}
 	}
 }
