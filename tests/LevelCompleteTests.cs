@@ -40,34 +40,34 @@ public class LevelCompleteTests
     public void LevelCompleteShowsTheResultAndLeaves()
     {
         var g = new Game("Intro");
-        var log = Finish(g, 5, 25f, true, false); // first finish of Level06: gold 17 s, silver 22 s
+        var log = Finish(g, 5, 25f, true, false); // first finish of Level06: gold 12.1 s, silver 14.1 s
         var show = g.Show();
         Assert.Contains(Root + "TimeText: 0:25.000", show);
         Assert.Contains(Root + "DifferenceText: ", show);
         Assert.Contains(Root + "LevelNameText: Stepping Stones", show);
         Assert.Contains(Root + "LevelNumText: 6", show);
         Assert.Equal("Medal=Bronze YourBestTimeMedal=Bronze NextMedalMedal=Silver", Medals());
-        Assert.Contains(Root + "NextMedal/NextMedalTimeText: 0:22.000", show);
+        Assert.Contains(Root + "NextMedal/NextMedalTimeText: 0:14.100", show);
         Assert.Contains(Root + "CrystalsCircle/ProgressText: 1<size=30> / 2</size>", show);
         Assert.DoesNotContain(show, l => l.Contains("CoinsCircle/ProgressText")); // dropped chameleon
         Assert.Contains(log, l => l.StartsWith("sound objective0"));
         Assert.Contains(log, l => l.StartsWith("sound fireworks")); // a first finish is a record
         Assert.Contains("scene HintMenu", g.Do("cancel", "wait 1")); // restart: the speed-up hint first
 
-        log = Finish(g, 5, 20.5f, true, true);
+        log = Finish(g, 5, 13.5f, true, true);
         show = g.Show();
-        Assert.Contains(Root + "TimeText: 0:20.500", show);
-        Assert.Contains(Root + "DifferenceText: (-0:04.500)", show);
-        Assert.Contains(Root + "YourBestTimeText: 0:20.500", show);
+        Assert.Contains(Root + "TimeText: 0:13.500", show);
+        Assert.Contains(Root + "DifferenceText: (-0:11.500)", show);
+        Assert.Contains(Root + "YourBestTimeText: 0:13.500", show);
         Assert.Equal("Medal=Silver YourBestTimeMedal=Silver NextMedalMedal=Gold", Medals());
-        Assert.Contains(Root + "NextMedal/NextMedalTimeText: 0:17.000", show);
+        Assert.Contains(Root + "NextMedal/NextMedalTimeText: 0:12.100", show);
         Assert.DoesNotContain(log, l => l.StartsWith("sound objective0"));
         Assert.Contains(log, l => l.StartsWith("sound objective1"));
         Assert.Contains(log, l => l.StartsWith("sound unlock_lock")); // no colour switch can now be earned
         Assert.Contains(log, l => l.StartsWith("sound fireworks"));
         Assert.Contains("scene Level06", g.Do("click RestartButton", "wait 1"));
 
-        log = Finish(g, 5, 20.5f, true, true); // the same time again is no record
+        log = Finish(g, 5, 13.5f, true, true); // the same time again is no record
         Assert.Contains(Root + "DifferenceText: (+0:00.000)", g.Show());
         Assert.DoesNotContain(log, l => l.StartsWith("sound fireworks"));
         Assert.Contains("scene LevelSelection", g.Do("click ContinueButton", "wait 1"));
@@ -82,10 +82,10 @@ public class LevelCompleteTests
         var g = new Game("Intro");
         // Exactly the gold time gives three stars; all objectives need a second finish without a switch.
         Assert.Equal(new[] { "service PlayGameServices.unlockAchievement YOUR_3_STARS_SOMEWHERE_ACHIEVEMENT_ID true" },
-            Unlocked(Finish(g, 5, 17f, true, true, wait: "1")));
+            Unlocked(Finish(g, 5, 12.1f, true, true, wait: "1")));
         Assert.Equal(new[] { "service PlayGameServices.unlockAchievement YOUR_COMPLETE_ALL_OBJECTIVES_SOMEWHERE_ACHIEVEMENT_ID true" },
-            Unlocked(Finish(g, 5, 18f, true, true, true, "1")));
-        Assert.Empty(Unlocked(Finish(g, 5, 16f, true, true, true, "1")));
+            Unlocked(Finish(g, 5, 13f, true, true, true, "1")));
+        Assert.Empty(Unlocked(Finish(g, 5, 12f, true, true, true, "1")));
         g.Quit();
         Assert.True(File.Exists(Path.Combine(g.Data, "Achievements.dat")));
         var later = new Game("Intro", g.Data);
@@ -117,7 +117,7 @@ public class LevelCompleteTests
     }
 
     [Theory]
-    [InlineData(17f, "0:17.000", "Medal=Gold YourBestTimeMedal=Gold")]                                  // no further medal: panel hidden
+    [InlineData(12.1f, "0:12.100", "Medal=Gold YourBestTimeMedal=Gold")]                                // no further medal: panel hidden
     [InlineData(59.9996f, "1:00.000", "Medal=Bronze YourBestTimeMedal=Bronze NextMedalMedal=Silver")] // rounding carries into the minute
     public void TimeTextAndNextMedalPanel(float time, string text, string medals)
     {
