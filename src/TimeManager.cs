@@ -10,15 +10,16 @@ public class TimeManager : Singleton<TimeManager>
 	private const float kTweenDuration = 0.3f;
 
 	private Coroutine _tweenCoroutine;
+	private float _tweenTimeScale;
 
 	/// <summary>
-	/// Setting it stops any easing in progress.
+	/// While easing, the scale it eases to. Setting it stops any easing in progress.
 	/// </summary>
 	public float GameTimeScale
 	{
 		get
 		{
-			return Time.timeScale;
+			return _tweenCoroutine != null ? _tweenTimeScale : Time.timeScale;
 		}
 		set
 		{
@@ -38,6 +39,7 @@ public class TimeManager : Singleton<TimeManager>
 	public void TweenToTimeScale(float timeScale)
 	{
 		StopTween();
+		_tweenTimeScale = timeScale;
 		_tweenCoroutine = StartCoroutine(TweenToTimeScaleCoroutine(timeScale));
 	}
 

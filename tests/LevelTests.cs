@@ -71,7 +71,8 @@ public class LevelTests
 		Assert.Contains("button HUD/TutorialScreens/ObjectivesScreen/UI/CloseButton", shown);
 		g.Do("wait 1");
 		Assert.Equal(shown.Last(), Line(g, "game state=Paused"));
-		g.Do("click CloseButton", "wait 2.7");
+		// A pause while the region eases time down gives back the region's time scale.
+		g.Do("click CloseButton", "wait 1.95", "click PauseButton", "click ContinueButton", "wait 0.75");
 		Assert.Contains("text HUD/TutorialHUD/Hint/Text: Tap the <color=#D49911>right</color> side to jump", g.Show());
 		float before = Elapsed(g);
 		g.Do("wait 1");

@@ -187,8 +187,10 @@ public static partial class Scenes
 		var character = B.Go("Character", player);
 		var skate = B.Go("Skate", character);
 		skate.SetActive(false);
-		// Clip events stand in for the run animation's foot events.
-		character.Anim(("FloorGrounded", true, "LeftFootDidTouchTheGround", 0.1f));
+		// The run animation's foot events.
+		var run = character.Add<RunCycle>();
+		run._animator = character.Anim();
+		run._bool = "FloorGrounded";
 		var footEvents = character.Add<CharacterAnimEvents>();
 		character.Add<CharacterAnimsController>().Set("_groundCheck", grounded).Set("_playerJump", jump).Set("_playerRigidBody", body)
 			.Set("_speedUpPickupPlayerBoost", boost).Set("_skateGO", skate);
