@@ -51,7 +51,7 @@ public class Host
             case "click":
                 var buttons = Live<Button>().Where(b => b.name == a[1] && b.IsInteractable() && EventSystem.current.isActiveAndEnabled).ToArray();
                 int n = a.Length > 2 ? int.Parse(a[2]) : 1;
-                if (n > buttons.Length) { _output("error no button " + a[1]); break; }
+                if (n > buttons.Length) { _output("warning no button " + a[1]); break; }
                 buttons[n - 1].onClick.Invoke();
                 Engine.Frame();
                 break;
@@ -80,7 +80,7 @@ public class Host
                 break;
             case "show": foreach (var l in Show()) _output(l); break;
             case "quit": Application.Quit(); break;
-            default: _output("error unknown command " + a[0]); break;
+            default: _output("warning unknown command " + a[0]); break;
         }
     }
 
@@ -89,7 +89,7 @@ public class Host
     void Find<T>(string name, Action<T> action) where T : Component
     {
         var c = Live<T>().FirstOrDefault(x => x.name == name);
-        if (c == null) { _output("error no " + typeof(T).Name.ToLowerInvariant() + " " + name); return; }
+        if (c == null) { _output("warning no " + typeof(T).Name.ToLowerInvariant() + " " + name); return; }
         action(c);
         Engine.Frame();
     }

@@ -47,7 +47,9 @@ public class LevelSelectionTests
             for (int i = 0; i < 4; i++) Save(i, Done(14 + i, 1));
             Save(4, new LevelDynamicData(false, 0.4f, false, false, false, 0));
             Save(4, Done(20.25f, 2), seen: false);
-        }, "4");
+        }, "0.2");
+        g.Do("click BackButton", "wait 3.8"); // no input while the animation runs
+        Assert.DoesNotContain("scene MainMenu", g.Log);
         Assert.Equal("level_progress reveal_objectives objective0 objective1 unlock_lock", Sounds(g.Log.ToArray()));
         var show = g.Show();
         Assert.Equal(new[] { "First Steps", "Hold On" }, show.Where(l => l.StartsWith(Panel + "LevelNameText")).Take(2).Select(l => l.Split(": ")[1]));
@@ -69,7 +71,7 @@ public class LevelSelectionTests
     public void PagesMoveByButtonsSwipeAndMoveAlertsShowAndBackLeaves()
     {
         var g = Open(0, () => { for (int i = 0; i < 5; i++) Save(i, Done(20, 0)); });
-        // Pages 1, 4 (a fast swipe skips one), 5, 2; leaving out any step opens another level.
+        // Pages 1, 2, 3, 2; leaving out any step opens another level.
         g.Do("click RightButton", "wait 1", "swipe left", "wait 1", "move right", "wait 1", "swipe right", "wait 1", "submit", "wait 1");
         Assert.Equal("scene Level03", g.Log.Last(l => l.StartsWith("scene")));
 
