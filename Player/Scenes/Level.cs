@@ -66,6 +66,7 @@ public static partial class Scenes
 		{
 			var go = B.Go(name, sounds, typeof(AudioSource));
 			go.GetComponent<AudioSource>().clip = B.Clip(name.ToLowerInvariant());
+			go.GetComponent<AudioSource>().loop = true;
 			return go.Add<SkatingSoundController>().Set("_audioSource", go.GetComponent<AudioSource>());
 		}
 		var coinSounds = B.Go("Coins", sounds, typeof(AudioSource));
