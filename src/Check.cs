@@ -10,9 +10,8 @@ public static class Check {
     }
 
     public static void Array(UnityEngine.Object[] objs) {
-        // The object cast checks the plain reference. An empty array fails.
-        Assert.IsNotNull((object)objs);
-        Assert.AreNotEqual(0, objs.Length);
+        // An empty array fails.
+        Array(objs, 1, true);
     }
 
     public static void Array(UnityEngine.Object[] objs, int expectedCount, bool minimum = false) {

@@ -197,13 +197,14 @@ public class GameplayManager : MonoBehaviour {
 		var gameDataManager = PersistentSingleton<GameDataManager>.Instance;
 		// Tutorials have no objectives. Without a colour switch counts only when the saved data
 		// already allows it.
-		bool objectives = !gameDataManager.LevelStaticData (_worldNum, _levelNum).IsTutorial;
+		var levelStaticData = gameDataManager.LevelStaticData (_worldNum, _levelNum);
+		bool objectives = !levelStaticData.IsTutorial;
 		bool noColorSwitch = objectives && _oldLevelDynamicData.CanCompleteNoColorSwitchObjective && !_playerController.ColorSwitchWasUsed;
 		var levelDynamicData = new LevelDynamicData (true, 1f, objectives && coinManager.AllCoinsPicked, objectives && crystalManager.AllCrystalsPicked, noColorSwitch, _elapsedTime);
 		gameDataManager.SetLevelDynamicDataForCurrentPlayer (_worldNum, _levelNum, GameDataManager.MergeLevelDynamicData (_oldLevelDynamicData, levelDynamicData));
 		LevelCompleteSetup.Setup (_worldNum, _levelNum, _elapsedTime, coinManager.NumberOfPickedCoins, coinManager.NumberOfCoins, crystalManager.NumberOfPickedCrystals, crystalManager.NumberOfCrystals, _oldLevelDynamicData);
 		// Scores are times in milliseconds.
-		PersistentSingleton<LeaderboardsManager>.Instance.ReportScore (gameDataManager.LevelStaticData (_worldNum, _levelNum).AndroidLeaderboardID, Mathf.RoundToInt (_elapsedTime * 1000));
+		PersistentSingleton<LeaderboardsManager>.Instance.ReportScore (levelStaticData.AndroidLeaderboardID, Mathf.RoundToInt (_elapsedTime * 1000));
 		GameState = GameStateEnum.Finished;
 		_finishEffect.Present (() => {
 			GameState = GameStateEnum.OutTransition;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 public sealed class Game
 {
@@ -33,4 +34,7 @@ public sealed class Game
     public void Quit() => Host.Quit();
 
     public string[] Errors => Log.Where(l => l.StartsWith("error")).ToArray();
+
+    /// <summary>The alpha of a button's normal colour (dimmed scope buttons).</summary>
+    public static float Alpha(string button) => Engine.Components<Button>().First(b => b.name == button).colors.normalColor.a;
 }

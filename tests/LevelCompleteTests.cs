@@ -32,8 +32,6 @@ public class LevelCompleteTests
     // The medals on screen, as name=type.
     static string Medals() => string.Join(" ", Engine.Components<Medal>().Select(m => m.name + "=" + m.MedalType));
 
-    static float Alpha(string button) => Engine.Components<Button>().First(b => b.name == button).colors.normalColor.a;
-
     static string[] Unlocked(string[] log) => log.Where(l => l.StartsWith("service PlayGameServices.unlockAchievement")).ToArray();
 
     [Fact]
@@ -106,13 +104,13 @@ public class LevelCompleteTests
         var show = g.Show();
         Assert.Contains(Root + "Leaderboard/LeaderboardNamesText: 1 - Player", show);
         Assert.Contains(Root + "Leaderboard/LeaderboardTimesText: 0:03.210", show);
-        Assert.Equal(1f, Alpha("FriendsButton"));
+        Assert.Equal(1f, Game.Alpha("FriendsButton"));
         g.Do("click EveryoneButton");
-        Assert.Equal(0.3f, Alpha("FriendsButton"));
-        Assert.Equal(1f, Alpha("EveryoneButton"));
+        Assert.Equal(0.3f, Game.Alpha("FriendsButton"));
+        Assert.Equal(1f, Game.Alpha("EveryoneButton"));
         Assert.Contains(Root + "Leaderboard/LeaderboardNamesText: 1 - Player", g.Show());
         Finish(g, 10, 14f, true, true, wait: "0.1"); // the scope is kept
-        Assert.Equal(0.3f, Alpha("FriendsButton"));
+        Assert.Equal(0.3f, Game.Alpha("FriendsButton"));
         Assert.Empty(g.Errors);
     }
 

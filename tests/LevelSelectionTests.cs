@@ -37,8 +37,6 @@ public class LevelSelectionTests
     static string Sounds(string[] log) =>
         string.Join(" ", log.Where(l => l.StartsWith("sound ")).Select(l => l.Split(' ')[1]).Where(s => !s.StartsWith("menu")));
 
-    static float Alpha(string button) => Engine.Components<Button>().First(b => b.name == button).colors.normalColor.a;
-
     [Fact]
     public void PanelsShowSavedResultsAnimateTheNewOneAndStartALevel()
     {
@@ -103,14 +101,14 @@ public class LevelSelectionTests
         var show = g.Show();
         Assert.Contains(Panel + "Leaderboard/NamesText: 1 - Player", show);
         Assert.Contains(Panel + "Leaderboard/TimesText: 0:01.234", show);
-        Assert.Equal(0.3f, Alpha("EveryoneButton"));
+        Assert.Equal(0.3f, Game.Alpha("EveryoneButton"));
         g.Do("click EveryoneButton");
-        Assert.Equal((1f, 0.3f), (Alpha("EveryoneButton"), Alpha("FriendsButton")));
+        Assert.Equal((1f, 0.3f), (Game.Alpha("EveryoneButton"), Game.Alpha("FriendsButton")));
         Assert.Contains(Panel + "Leaderboard/TimesText: 0:01.234", g.Show());
         g.Quit();
 
         new Game("LevelSelection", g.Data).Do("wait 1");
-        Assert.Equal((1f, 0.3f), (Alpha("EveryoneButton"), Alpha("FriendsButton")));
+        Assert.Equal((1f, 0.3f), (Game.Alpha("EveryoneButton"), Game.Alpha("FriendsButton")));
     }
 
     [Fact]

@@ -43,8 +43,7 @@ public static partial class Scenes
 	static void BuildLevel(int number)
 	{
 		// A level opened by name plays that level.
-		if (MainGameSetup.WorldNum != 0 || MainGameSetup.LevelNum != number - 1)
-			MainGameSetup.Setup(0, number - 1);
+		MainGameSetup.Setup(0, number - 1);
 		bool tutorial = PersistentSingleton<GameDataManager>.Instance.LevelStaticData(0, number - 1).IsTutorial;
 		Material red = Mat(new Color(0.91f, 0.25f, 0.36f)), blue = Mat(new Color(0.2f, 0.56f, 0.92f)), neutral = Mat(new Color(0.6f, 0.6f, 0.6f)), black = Mat(Color.black);
 		var fx = Mat(Color.white);
@@ -168,7 +167,9 @@ public static partial class Scenes
 		var player = At("Player", null, 0f, 1f);
 		player.layer = kPlayer;
 		var body = player.Add<Rigidbody2D>();
-		player.Add<BoxCollider2D>().Set("size", new Vector2(0.5f, 0.8f)).offset = new Vector2(0f, 0.4f);
+		var playerBox = player.Add<BoxCollider2D>();
+		playerBox.size = new Vector2(0.5f, 0.8f);
+		playerBox.offset = new Vector2(0f, 0.4f);
 		var color = player.Add<PlayerColor>();
 		color._redGroundTag = kRed;
 		color._blueGroundTag = kBlue;

@@ -38,8 +38,7 @@ public static partial class Scenes
         foreach (var name in new[] { "BackButton", "LeftButton", "RightButton", "GameCenterButton" })
             B.Button(name, root, manager);
 
-        B.Go("Music").Add<MusicStarter>().Set("_musicAudioClips", new[] { MenuMusicClip })
-            .Set("_volume", 0.6f).Set("_startOnlyIfNotAlreadyPlaying", true);
+        MenuMusic();
 
         B.Activate();
         EventSystem.current.SetSelectedGameObject(root);
@@ -102,13 +101,6 @@ public static partial class Scenes
             return alert;
         }
 
-        static Text Label(string name, GameObject parent, string key)
-        {
-            var go = B.Go(name, parent);
-            go.Add<LocalizedColorUIText>().Set("_key", key);
-            return go.GetComponent<Text>();
-        }
-
-        static Sprite MedalSprite(string name) => UnityEngine.Sprite.Create(new Texture2D(64, 64) { name = name }, new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f));
+        static Sprite MedalSprite(string name) => new Sprite { name = name };
     }
 }

@@ -10,12 +10,10 @@ public static partial class Scenes
     /// <summary>The menu track: one asset, so MusicStarter sees it already playing in the next menu scene.</summary>
     internal static readonly AudioClip MenuMusicClip = Make.Clip("menu_music");
 
-    static GameObject MenuLabel(GameObject parent, string key, string name = "Text")
-    {
-        var go = Make.Go(name, parent);
-        go.Add<LocalizedColorUIText>().Set("_key", key);
-        return go;
-    }
+    static GameObject MenuLabel(GameObject parent, string key, string name = "Text") => Label(name, parent, key).gameObject;
+
+    static void MenuMusic() => Make.Go("Music").Add<MusicStarter>().Set("_musicAudioClips", new[] { MenuMusicClip })
+        .Set("_volume", 0.6f).Set("_startOnlyIfNotAlreadyPlaying", true);
 
     static Button MenuButton(string name, GameObject parent, object handler, string key)
     {
@@ -49,8 +47,7 @@ public static partial class Scenes
         PanelAnimation.Follow(everyplay, everyplay.GetComponent<Animator>(), "Show");
         Make.Button("CloseButton", everyplay, everyplayMenu);
 
-        Make.Go("Music").Add<MusicStarter>().Set("_musicAudioClips", new[] { MenuMusicClip })
-            .Set("_volume", 0.6f).Set("_startOnlyIfNotAlreadyPlaying", true);
+        MenuMusic();
         Make.Activate();
         EventSystem.current.SetSelectedGameObject(menu);
     }

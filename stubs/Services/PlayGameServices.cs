@@ -24,11 +24,6 @@ namespace Prime31
 		public static event Action<string, string> loadScoresFailedEvent;
 		public static event Action<List<GPGScore>> loadScoresSucceededEvent;
 
-		internal static void Clear()
-		{
-			authenticationSucceededEvent = null; userSignedOutEvent = null;
-			loadScoresFailedEvent = null; loadScoresSucceededEvent = null;
-		}
 		internal static void RaiseAuthenticationSucceeded(string userId) => authenticationSucceededEvent?.Invoke(userId);
 		internal static void RaiseUserSignedOut() => userSignedOutEvent?.Invoke();
 		internal static void RaiseLoadScoresFailed(string leaderboardId, string error) => loadScoresFailedEvent?.Invoke(leaderboardId, error);
@@ -58,7 +53,6 @@ namespace Prime31
 			_signedIn = false;
 			_unlockedAchievements.Clear();
 			_bestScores.Clear();
-			GPGManager.Clear();
 			if (File.Exists(Kept))
 				foreach (var line in File.ReadAllLines(Kept).Select(l => l.Split(' ')))
 					if (line[0] == "achievement") _unlockedAchievements.Add(line[1]);
