@@ -53,14 +53,11 @@ namespace UnityEngine
         internal static void LevelLoaded() => _levelLoadTime = time;
     }
 
-    public enum RuntimePlatform { LinuxPlayer }
-
     public static class Application
     {
         public static string persistentDataPath = Path.GetTempPath();
         public static bool isPlaying => true;
         public static int targetFrameRate = -1;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         /// <summary>Stand-in only: set by Quit; the host stops on it.</summary>
         public static bool quitRequested;
         public static void Quit() => quitRequested = true;
@@ -93,14 +90,10 @@ namespace UnityEngine
         }
         public static void Save() => File.WriteAllLines(_path ?? Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"), Values.Select(p => p.Key + "\t" + p.Value));
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
         public static void SetFloat(string key, float value) => Set(key, value.ToString("R", CultureInfo.InvariantCulture));
-        public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
     }
 
     public class ScriptableObject : Object
@@ -184,63 +177,45 @@ namespace UnityEngine
     {
         public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
-        public int tapCount;
     }
 
     /// <summary>Input as the host sets it for each frame.</summary>
     public static class Input
     {
-        static readonly HashSet<string> _held = new HashSet<string>(), _down = new HashSet<string>(), _pressOnce = new HashSet<string>();
-        static readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
+        static readonly HashSet<string> _down = new HashSet<string>();
         static readonly List<Touch> _touches = new List<Touch>();
-        static readonly bool[] _mouse = new bool[3], _mouseDown = new bool[3];
 
-        public static bool GetButton(string name) => _held.Contains(name) || _down.Contains(name);
+        public static bool GetButton(string name) => _down.Contains(name);
         public static bool GetButtonDown(string name) => _down.Contains(name);
-        public static float GetAxisRaw(string name) => _axes.TryGetValue(name, out var v) ? v : 0f;
-        public static float GetAxis(string name) => GetAxisRaw(name);
-        public static bool anyKey => _held.Count > 0 || _down.Count > 0 || _mouse.Any(m => m);
-        public static bool anyKeyDown => _down.Count > 0 || _mouseDown.Any(m => m);
+        // The host sets no axes: they rest at 0.
+        public static float GetAxisRaw(string name) => 0f;
+        public static bool anyKey => _down.Count > 0;
         public static int touchCount => _touches.Count;
         public static Touch[] touches => _touches.ToArray();
         public static Touch GetTouch(int index) => _touches[index];
         // A touch also counts as the left mouse button, as Unity's simulateMouseWithTouches (on by default) makes it.
-        public static bool GetMouseButton(int button) => _mouse[button] || button == 0 && _touches.Count > 0;
-        public static bool GetMouseButtonDown(int button) => _mouseDown[button] || button == 0 && _touches.Any(t => t.phase == TouchPhase.Began);
-        public static Vector3 mousePosition;
+        public static bool GetMouseButtonDown(int button) => button == 0 && _touches.Any(t => t.phase == TouchPhase.Began);
 
         // ---- the host's side ----
         /// <summary>The button goes down for the next frame and up after it.</summary>
-        public static void PressButton(string name) { _down.Add(name); _pressOnce.Add(name); }
-        public static void SetButton(string name, bool held)
-        {
-            if (held && !_held.Contains(name)) _down.Add(name);
-            if (held) _held.Add(name); else _held.Remove(name);
-        }
-        public static void SetAxis(string name, float value) => _axes[name] = value;
-        public static void BeginTouch(int fingerId, Vector2 position) => _touches.Add(new Touch { fingerId = fingerId, position = position, phase = TouchPhase.Began, tapCount = 1 });
+        public static void PressButton(string name) => _down.Add(name);
+        public static void BeginTouch(int fingerId, Vector2 position) => _touches.Add(new Touch { fingerId = fingerId, position = position, phase = TouchPhase.Began });
         public static void EndTouch(int fingerId)
         {
             for (int i = 0; i < _touches.Count; i++)
                 if (_touches[i].fingerId == fingerId) { var t = _touches[i]; t.phase = TouchPhase.Ended; _touches[i] = t; }
         }
-        public static void SetMouseButton(int button, bool held) { if (held && !_mouse[button]) _mouseDown[button] = true; _mouse[button] = held; }
 
         internal static void EndFrame()
         {
             _down.Clear();
-            foreach (var n in _pressOnce) _held.Remove(n);
-            _pressOnce.Clear();
-            Array.Clear(_mouseDown, 0, 3);
             _touches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
             for (int i = 0; i < _touches.Count; i++) { var t = _touches[i]; t.phase = TouchPhase.Stationary; _touches[i] = t; }
         }
         internal static void Reset()
         {
-            _held.Clear(); _down.Clear(); _pressOnce.Clear(); _axes.Clear(); _touches.Clear();
-            Array.Clear(_mouse, 0, 3); Array.Clear(_mouseDown, 0, 3);
+            _down.Clear(); _touches.Clear();
         }
     }
 
@@ -262,8 +237,6 @@ namespace UnityEngine
         public static void Log(object message) => Engine.Log("log " + message);
         public static void LogWarning(object message) => Engine.Log("warning " + message);
         public static void LogError(object message) => Engine.Log("error " + message);
-        public static void LogException(Exception e) => Engine.Log("error " + e.GetType().Name + ": " + e.Message);
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
     }
 
     public sealed class AndroidJavaClass : IDisposable
@@ -275,25 +248,17 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public abstract class PropertyAttribute : Attribute { }
-    public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-    public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute(float height = 8) { } }
-    public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute(int lines = 3) { } }
+    public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
+    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute(int minLines, int maxLines) { } }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 }
 
@@ -314,7 +279,6 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static Scene GetActiveScene() => new Scene(_active);
         public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
-        public static void LoadScene(int sceneBuildIndex) => throw new NotSupportedException("scenes load by name here");
 
         internal static void Activate(string name)
         {
@@ -336,14 +300,9 @@ namespace UnityEngine.Assertions
     {
         static void Fail(string message) => Engine.Log("error Assertion failed: " + message);
         public static void IsTrue(bool condition, string message = null) { if (!condition) Fail(message ?? "Value was False"); }
-        public static void IsFalse(bool condition, string message = null) { if (condition) Fail(message ?? "Value was True"); }
         public static void IsNotNull(object value, string message = null)
         {
             if (value == null || value is Object o && !o) Fail(message ?? "Value was Null");
-        }
-        public static void IsNull(object value, string message = null)
-        {
-            if (!(value == null || value is Object o && !o)) Fail(message ?? "Value was not Null");
         }
         public static void AreEqual<T>(T expected, T actual, string message = null)
         {

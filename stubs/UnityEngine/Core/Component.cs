@@ -18,11 +18,7 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.BroadcastMessage(methodName, parameter, options);
 
         // Hooks for the stand-in's own built-in components (see Engine).
         internal virtual void EngineAwake() { }
@@ -59,19 +55,8 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(string methodName) { foreach (var c in coroutines.ToArray()) if (c.method == methodName) c.Stop(); }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in coroutines.ToArray()) if (c.root == routine) c.Stop(); }
         public void StopCoroutine(Coroutine routine) => routine?.Stop();
         public void StopAllCoroutines() { foreach (var c in coroutines.ToArray()) c.Stop(); }
-
-        public void Invoke(string methodName, float time) => StartCoroutine(InvokeLater(methodName, time));
-        IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Engine.FindMethod(GetType(), methodName, 0)?.Invoke(this, null);
-        }
-        public void CancelInvoke() => StopAllCoroutines();
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }
@@ -91,10 +76,9 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal object waitingOn;   // null: next frame; else the yield instruction or coroutine
+        internal object waitingOn;   // null: next frame; else the yield instruction
         internal float resumeAt;
         internal bool done;
 

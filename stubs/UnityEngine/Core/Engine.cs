@@ -16,6 +16,7 @@ namespace UnityEngine
         static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
         static readonly List<Coroutine> endOfFrame = new List<Coroutine>(), afterFixed = new List<Coroutine>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+        static readonly Dictionary<MethodInfo, int> parameterCounts = new Dictionary<MethodInfo, int>();
         static string pendingScene;
 
         /// <summary>Where log lines go (the host's log); one line a call.</summary>
@@ -65,6 +66,7 @@ namespace UnityEngine
                         .Where(x => x.Name == name && x.GetParameters().Length <= args)
                         .OrderByDescending(x => x.GetParameters().Length).FirstOrDefault();
                 methods[key] = m;
+                if (m != null) parameterCounts[m] = m.GetParameters().Length;
             }
             return m;
         }
@@ -76,7 +78,7 @@ namespace UnityEngine
             if (m == null) return null;
             try
             {
-                var result = m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null);
+                var result = m.Invoke(c, parameterCounts[m] == 1 ? new[] { arg } : null);
                 if (result is IEnumerator routine) StartCoroutine((MonoBehaviour)c, routine, null);
                 return result;
             }
@@ -84,13 +86,9 @@ namespace UnityEngine
             {
                 // Unity logs an exception in a script and goes on with the frame.
                 Log("error " + e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (" + c.GetType().Name + "." + name + ")");
-                if (Rethrow) throw new Exception(c.GetType().Name + "." + name, e.InnerException);
                 return null;
             }
         }
-
-        /// <summary>When set (tests), an exception in a script stops the run instead of being logged.</summary>
-        public static bool Rethrow;
 
         internal static bool Send(GameObject go, string name, object value)
         {
@@ -194,7 +192,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
         {
-            var co = new Coroutine { owner = owner, root = routine, method = method };
+            var co = new Coroutine { owner = owner, method = method };
             co.stack.Push(routine);
             owner.coroutines.Add(co);
             Step(co);
@@ -213,7 +211,6 @@ namespace UnityEngine
                 {
                     co.Stop();
                     Log("error " + e.GetType().Name + ": " + e.Message + " (coroutine of " + co.owner.GetType().Name + ")");
-                    if (Rethrow) throw;
                     return;
                 }
                 if (!more)
@@ -238,7 +235,6 @@ namespace UnityEngine
             null => true,
             WaitForSeconds _ => Time.time >= co.resumeAt,
             WaitForSecondsRealtime _ => Time.unscaledTime >= co.resumeAt,
-            Coroutine other => other.done,
             WaitForEndOfFrame _ => false,
             WaitForFixedUpdate _ => false,
             _ => true,
@@ -284,7 +280,7 @@ namespace UnityEngine
             ForEach("Update");
             foreach (var mb in Live().OfType<MonoBehaviour>().ToArray())
                 foreach (var co in mb.coroutines.ToArray())
-                    if (!co.done && !(co.waitingOn is WaitForEndOfFrame || co.waitingOn is WaitForFixedUpdate) && Due(co))
+                    if (!co.done && Due(co))
                     {
                         co.waitingOn = null;
                         Step(co);
@@ -328,7 +324,7 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original)
         {
             var srcGo = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -336,10 +332,6 @@ namespace UnityEngine
             copy.name = srcGo.name + "(Clone)";
             foreach (var pair in map.ToArray())
                 if (pair.Key is Component src && !(src is Transform)) CopyFields(src, (Component)pair.Value, map);
-            var t = copy.transform;
-            if (parent != null) t.SetParent(parent, false);
-            if (position.HasValue) t.position = position.Value;
-            if (rotation.HasValue) t.rotation = rotation.Value;
             copy.SetActive(srcGo.activeSelf);
             return (Object)map[original];
         }

@@ -16,7 +16,6 @@ namespace UnityEngine
         public int layer;
         public Transform transform { get; internal set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -31,8 +30,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => _active;
         public bool activeInHierarchy => !destroyed && _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool isStatic { get; set; }
-        public SceneManagement.Scene sceneInfo => new SceneManagement.Scene(scene);
 
         public void SetActive(bool value)
         {
@@ -43,8 +40,6 @@ namespace UnityEngine
             if (!was && now) Engine.Activate(this);
             else if (was && !now) Engine.Deactivate(this);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
@@ -61,8 +56,7 @@ namespace UnityEngine
                 return rt;
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = Engine.Attach(this, type);
             if (activeInHierarchy) Engine.Awaken(c);
             return c;
@@ -71,28 +65,12 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            Walk(transform, includeInactive, go => list.AddRange(go.GetComponents<T>()));
-            return list.ToArray();
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
 
-        static void Walk(Transform t, bool includeInactive, Action<GameObject> action)
+        static void Walk(Transform t, Action<GameObject> action)
         {
-            if (!includeInactive && !t.gameObject.activeInHierarchy) return;
+            if (!t.gameObject.activeInHierarchy) return;
             action(t.gameObject);
-            foreach (var child in t.children.ToArray()) Walk(child, includeInactive, action);
+            foreach (var child in t.children.ToArray()) Walk(child, action);
         }
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
@@ -105,7 +83,7 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool any = false;
-            Walk(transform, false, go => any |= Engine.Send(go, methodName, parameter));
+            Walk(transform, go => any |= Engine.Send(go, methodName, parameter));
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }

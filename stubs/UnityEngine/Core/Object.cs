@@ -35,10 +35,6 @@ namespace UnityEngine
         {
             if (obj) Engine.ScheduleDestroy(obj, Time.time + t);
         }
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj) Engine.DestroyNow(obj);
-        }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -46,17 +42,10 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.scene = Engine.DontDestroyScene;
         }
 
-        public static Object Instantiate(Object original) => Engine.Clone(original, null, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, parent, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, null, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Engine.Clone(original, parent, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, null, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.Clone(original, parent, position, rotation);
+        public static Object Instantiate(Object original) => Engine.Clone(original);
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => Engine.Components(type).FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object => Engine.Components(typeof(T)).Cast<T>().ToArray();
     }
 }

@@ -30,7 +30,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
-        public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
 
@@ -45,7 +44,6 @@ namespace UnityEngine
             var v = Quaternion.Inverse(_localRotation) * (p - _localPosition);
             return new Vector3(v.x / _localScale.x, v.y / _localScale.y, v.z / _localScale.z);
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         public void LookAt(Transform target) => LookAt(target.position);
         public void LookAt(Vector3 worldPosition)
@@ -64,11 +62,6 @@ namespace UnityEngine
             if (_parent == null) return;
             _parent.children.Remove(this);
             _parent.children.Add(this);
-        }
-        public Transform Find(string n)
-        {
-            foreach (var c in children) if (c.gameObject.name == n) return c;
-            return null;
         }
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
 		public static Vector3 up => new Vector3(0f, 1f, 0f);
 		public static Vector3 down => new Vector3(0f, -1f, 0f);
-		public static Vector3 right => new Vector3(1f, 0f, 0f);
 		public static Vector3 forward => new Vector3(0f, 0f, 1f);
 
 		// As a log line shows it: "(x, y, z)" with two decimals.
@@ -38,8 +37,6 @@ namespace UnityEngine
 
 		public static Vector3 Cross(Vector3 a, Vector3 b) =>
 			new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
 		// Unsigned angle in degrees between the two directions, 0 when either is zero.
 		public static float Angle(Vector3 from, Vector3 to)

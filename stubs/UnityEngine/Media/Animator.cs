@@ -78,6 +78,7 @@ namespace UnityEngine
 
         void Advance(float dt)
         {
+            if (_pending.Count == 0) return;
             var due = new List<Pending>();
             for (int i = 0; i < _pending.Count; i++)
             {

@@ -19,7 +19,6 @@ namespace UnityEngine
         public int cullingMask = -1;
         public bool useOcclusionCulling = true;
         public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
-        RenderBuffer _colorBuffer, _depthBuffer;
 
         /// <summary>The first enabled camera tagged MainCamera, else the first camera.</summary>
         public static Camera main
@@ -31,11 +30,8 @@ namespace UnityEngine
             }
         }
 
-        public void SetTargetBuffers(RenderBuffer colorBuffer, RenderBuffer depthBuffer)
-        {
-            _colorBuffer = colorBuffer;
-            _depthBuffer = depthBuffer;
-        }
+        // Nothing is drawn, so the target buffers are not kept.
+        public void SetTargetBuffers(RenderBuffer colorBuffer, RenderBuffer depthBuffer) { }
 
         public void Render()
         {

@@ -1,27 +1,18 @@
-// Stand-in for Unity's Material and Shader: a material holds its colour and the properties set on it, Shader holds property ids and global values; nothing is drawn.
+// Stand-in for Unity's Material and Shader: a material holds its colour, Shader holds property ids and global values; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Material : Object
     {
-        public Shader shader;
         public Color color = Color.white;
-        List<int> _ids = new List<int>();
-        List<object> _values = new List<object>();
 
         Material() { }
-        public Material(Shader shader) { this.shader = shader; }
+        public Material(Shader shader) { }
 
-        public void SetTexture(string name, Texture value) => Set(Shader.PropertyToID(name), value);
-        public void SetVector(int nameID, Vector4 value) => Set(nameID, value);
-
-        void Set(int id, object value)
-        {
-            int i = _ids.IndexOf(id);
-            if (i < 0) { _ids.Add(id); _values.Add(value); }
-            else _values[i] = value;
-        }
+        // Nothing is drawn, so texture and vector properties are not kept.
+        public void SetTexture(string name, Texture value) { }
+        public void SetVector(int nameID, Vector4 value) { }
     }
 
     public sealed class Shader : Object
@@ -49,6 +40,5 @@ namespace UnityEngine
         public static void SetGlobalFloat(string name, float value) => _globals[PropertyToID(name)] = value;
         public static void SetGlobalColor(string name, Color value) => _globals[PropertyToID(name)] = value;
         public static float GetGlobalFloat(string name) => _globals.TryGetValue(PropertyToID(name), out var v) && v is float f ? f : 0f;
-        public static Color GetGlobalColor(string name) => _globals.TryGetValue(PropertyToID(name), out var v) && v is Color c ? c : default;
     }
 }

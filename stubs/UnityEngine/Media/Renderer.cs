@@ -17,8 +17,6 @@ namespace UnityEngine
         [System.NonSerialized] bool _visible;
         [System.NonSerialized] int _lastFrame;
 
-        public bool isVisible => _visible;
-
         // After LateUpdate each frame: an enabled renderer becomes visible on its first frame and again
         // when its object comes back after being inactive; a disabled one becomes invisible.
         internal override void EngineUpdate()

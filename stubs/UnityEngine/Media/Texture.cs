@@ -14,18 +14,15 @@ namespace UnityEngine
         public Texture2D(int width, int height) { _width = width; _height = height; }
     }
 
-    public struct RenderBuffer
-    {
-        internal RenderTexture texture;
-    }
+    public struct RenderBuffer { }
 
     public class RenderTexture : Texture
     {
         RenderTexture() { }
         public RenderTexture(int width, int height, int depth) { _width = width; _height = height; }
 
-        public RenderBuffer colorBuffer => new RenderBuffer { texture = this };
-        public RenderBuffer depthBuffer => new RenderBuffer { texture = this };
+        public RenderBuffer colorBuffer => new RenderBuffer();
+        public RenderBuffer depthBuffer => new RenderBuffer();
 
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0) => new RenderTexture(width, height, depthBuffer);
         public static void ReleaseTemporary(RenderTexture temp) { }
@@ -33,9 +30,6 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture.name, texture = texture, rect = rect };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture.name };
     }
 }

@@ -14,7 +14,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => _calls += call;
         public void RemoveListener(UnityAction call) => _calls -= call;
-        public void RemoveAllListeners() => _calls = null;
         public void Invoke() => _calls?.Invoke();
     }
 
@@ -25,7 +24,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction<T0> call) => _calls += call;
         public void RemoveListener(UnityAction<T0> call) => _calls -= call;
-        public void RemoveAllListeners() => _calls = null;
         public void Invoke(T0 arg0) => _calls?.Invoke(arg0);
     }
 }
