@@ -99,12 +99,12 @@ public class LevelSelectionTests
             PersistentSingleton<LeaderboardsManager>.Instance.ReportScore("leaderboard_level20", 1234);
         });
         var show = g.Show();
-        Assert.Contains(Panel + "Leaderboard/NamesText: 1 - Player", show);
-        Assert.Contains(Panel + "Leaderboard/TimesText: 0:01.234", show);
+        Assert.Contains(Panel + "Leaderboard/Scores/NamesText: 1 - Player", show);
+        Assert.Contains(Panel + "Leaderboard/Scores/TimesText: 0:01.234", show);
         Assert.Equal(0.3f, Game.Alpha("EveryoneButton"));
         g.Do("click EveryoneButton");
         Assert.Equal((1f, 0.3f), (Game.Alpha("EveryoneButton"), Game.Alpha("FriendsButton")));
-        Assert.Contains(Panel + "Leaderboard/TimesText: 0:01.234", g.Show());
+        Assert.Contains(Panel + "Leaderboard/Scores/TimesText: 0:01.234", g.Show());
         g.Quit();
 
         new Game("LevelSelection", g.Data).Do("wait 1");

@@ -69,7 +69,10 @@ public static partial class Scenes
             var medalGo = B.Go("Medal", content);
             var medal = medalGo.Add<Medal>().Set("_medalImage", B.Image("Image", medalGo))
                 .Set("_sprites", new[] { MedalSprite("MedalBronze"), MedalSprite("MedalSilver"), MedalSprite("MedalGold") });
-            var leaderboard = B.Go("Leaderboard", content);
+            // Shown once the panel has loaded its board.
+            var leaderboardPanel = B.Go("Leaderboard", content);
+            PanelAnimation.Follow(leaderboardPanel, animator, "ShowLeaderboard");
+            var leaderboard = B.Go("Scores", leaderboardPanel);
             var friends = B.Button("FriendsButton", leaderboard, panel);
             var everyone = B.Button("EveryoneButton", leaderboard, panel);
             B.Button("LeaderboardButton", leaderboard, panel);
