@@ -31,6 +31,8 @@ public class Host
 
     public void Start(string scene)
     {
+        // A level opened by name plays that level.
+        if (scene.StartsWith("Level") && int.TryParse(scene.Substring(5), out int level)) MainGameSetup.Setup(0, level - 1);
         SceneManager.LoadScene(scene);
         Engine.Frame();
     }
@@ -49,7 +51,7 @@ public class Host
         {
             case "wait": Engine.Run(F(1)); break;
             case "click":
-                var buttons = Live<Button>().Where(b => b.name == a[1] && b.IsInteractable() && EventSystem.current.isActiveAndEnabled).ToArray();
+                var buttons = Live<Button>().Where(b => b.name == a[1] && b.IsInteractable() && InputOn).ToArray();
                 int n = a.Length > 2 ? int.Parse(a[2]) : 1;
                 if (n > buttons.Length) { _output("warning no button " + a[1]); break; }
                 buttons[n - 1].onClick.Invoke();
@@ -58,8 +60,9 @@ public class Host
             case "toggle": Find<Toggle>(a[1], t => t.isOn = a[2] == "on"); break;
             case "slide": Find<Slider>(a[1], s => s.value = F(2)); break;
             case "key": foreach (var b in a[1].Split('+')) Input.PressButton(b); Engine.Frame(); break;
-            case "tap": Touch(a[1] == "left", Engine.FrameTime); break;
-            case "hold": Touch(a[1] == "left", F(2)); break;
+            case "tap": Touch(Half(a[1]), Engine.FrameTime); break;
+            case "hold": Touch(Half(a[1]), F(2)); break;
+            case "point": Touch(new Vector2(F(1), Screen.height - F(2)), F(3)); break; // a GUI point: y from the top
             case "fingers":
                 for (int i = 0; i < int.Parse(a[1]); i++) Input.BeginTouch(i, new Vector2(200 + 300 * i, 500));
                 Engine.Run(F(2));
@@ -84,6 +87,9 @@ public class Host
         }
     }
 
+    // Clicks and events need the scene's event system, on.
+    static bool InputOn => EventSystem.current != null && EventSystem.current.isActiveAndEnabled;
+
     static IEnumerable<T> Live<T>() where T : Component => Engine.Components<T>().Where(c => !(c is Behaviour b) || b.enabled);
 
     void Find<T>(string name, Action<T> action) where T : Component
@@ -94,9 +100,11 @@ public class Host
         Engine.Frame();
     }
 
-    static void Touch(bool left, float seconds)
+    static Vector2 Half(string side) => new Vector2(side == "left" ? Screen.width * 0.25f : Screen.width * 0.75f, Screen.height * 0.5f);
+
+    static void Touch(Vector2 at, float seconds)
     {
-        Input.BeginTouch(0, new Vector2(left ? Screen.width * 0.25f : Screen.width * 0.75f, Screen.height * 0.5f));
+        Input.BeginTouch(0, at);
         Engine.Run(seconds);
         Input.EndTouch(0);
         Engine.Frame();
@@ -104,8 +112,7 @@ public class Host
 
     static void Send<T>(ExecuteEvents.EventFunction<T> handler, BaseEventData data) where T : IEventSystemHandler
     {
-        var system = EventSystem.current;
-        if (system.isActiveAndEnabled) ExecuteEvents.Execute(system.currentSelectedGameObject, data, handler);
+        if (InputOn) ExecuteEvents.Execute(EventSystem.current.currentSelectedGameObject, data, handler);
         Engine.Frame();
     }
 
@@ -113,7 +120,7 @@ public class Host
     static void Swipe(int direction)
     {
         var scroll = Live<ScrollRect>().FirstOrDefault();
-        if (scroll == null || !EventSystem.current.isActiveAndEnabled) return;
+        if (scroll == null || !InputOn) return;
         var data = new PointerEventData(EventSystem.current) { position = new Vector2(Screen.width / 2, Screen.height / 2) };
         ExecuteEvents.Execute(scroll.gameObject, data, ExecuteEvents.beginDragHandler);
         for (int i = 0; i < 20; i++)
@@ -141,6 +148,7 @@ public class Host
             }
         }
         foreach (var l in Scenes.ShowLevel()) yield return l;
+        foreach (var l in Scenes.ShowIconCreator()) yield return l;
     }
 
     // Hidden panels (a CanvasGroup at alpha 0 above) are not on screen.

@@ -101,7 +101,7 @@ public class LevelSelectionManager : MonoBehaviour, IEventSystemHandler, ISubmit
 		
 		_scrollPagination.CurrentPageDidChangeEvent += HandleCurrentPageDidChangeEvent;
 		
-		_chameleonCountController.Count = _gameDataManager.GameDynamicData.CurrentPlayerData.NumberOfCompletedObjectives;
+		_chameleonCountController.Count = _gameDataManager.GameDynamicData.CurrentPlayerData.NumberOfPresentedCompletedObjectives;
 		_chameleonCountController.ButtonPressedEvent += () => 
 		{
 			_chameleonsCountAlert.ShowAlert();
@@ -390,7 +390,7 @@ public class LevelSelectionManager : MonoBehaviour, IEventSystemHandler, ISubmit
 				
 				// The count is read after the presented data is stored, so the counter reflects
 				// this objective.
-				_chameleonCountController.Count = _gameDataManager.GameDynamicData.CurrentPlayerData.NumberOfCompletedObjectives;
+				_chameleonCountController.Count = _gameDataManager.GameDynamicData.CurrentPlayerData.NumberOfPresentedCompletedObjectives;
 				_chameleonCountController.ShowCountChange();
 				
 				levelPanel.PopObjective0(() => 
@@ -403,7 +403,7 @@ public class LevelSelectionManager : MonoBehaviour, IEventSystemHandler, ISubmit
 			{
 				_gameDataManager.SetPresentedLevelDynamicDataForCurrentPlayer(_worldNum, levelNum, LevelDynamicData.LevelDynamicDataWithCrystalsObjective(presentedLevelDynamicData, true));
 
-				_chameleonCountController.Count = _gameDataManager.GameDynamicData.CurrentPlayerData.NumberOfCompletedObjectives;
+				_chameleonCountController.Count = _gameDataManager.GameDynamicData.CurrentPlayerData.NumberOfPresentedCompletedObjectives;
 				_chameleonCountController.ShowCountChange();
 
 				levelPanel.PopObjective1(() => 
@@ -416,7 +416,7 @@ public class LevelSelectionManager : MonoBehaviour, IEventSystemHandler, ISubmit
 			{
 				_gameDataManager.SetPresentedLevelDynamicDataForCurrentPlayer(_worldNum, levelNum, LevelDynamicData.LevelDynamicDataWithNoColorSwitchObjective(presentedLevelDynamicData, true));
 				
-				_chameleonCountController.Count = _gameDataManager.GameDynamicData.CurrentPlayerData.NumberOfCompletedObjectives;
+				_chameleonCountController.Count = _gameDataManager.GameDynamicData.CurrentPlayerData.NumberOfPresentedCompletedObjectives;
 				_chameleonCountController.ShowCountChange();
 
 				levelPanel.PopObjective2(() => 
@@ -599,7 +599,7 @@ public class LevelSelectionManager : MonoBehaviour, IEventSystemHandler, ISubmit
 	
 	public void OnSubmit(BaseEventData eventData)
 	{
-		StartMainGameScene(_scrollPagination.CurrentPage);
+		_levelPanels[_scrollPagination.CurrentPage].MainButtonPressed();
 	}
 	
 ////////////////////////////////

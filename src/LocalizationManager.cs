@@ -31,15 +31,12 @@ namespace HMLocalization
 			TextAsset textAsset = Resources.Load<TextAsset>(kLocalizationFileName);
 			Check.Null(textAsset);
 
-			if (textAsset != null)
+			foreach (string line in textAsset.text.Split('\n'))
 			{
-				foreach (string line in textAsset.text.Split('\n'))
+				int separatorIndex = line.IndexOf('=');
+				if (separatorIndex > 0)
 				{
-					int separatorIndex = line.IndexOf('=');
-					if (separatorIndex > 0)
-					{
-						strings[line.Substring(0, separatorIndex)] = line.Substring(separatorIndex + 1).TrimEnd('\r');
-					}
+					strings[line.Substring(0, separatorIndex)] = line.Substring(separatorIndex + 1).TrimEnd('\r');
 				}
 			}
 

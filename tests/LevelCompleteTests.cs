@@ -37,9 +37,20 @@ public class LevelCompleteTests
     [Fact]
     public void LevelCompleteShowsTheResultAndLeaves()
     {
-        var g = new Game("Intro");
-        var log = Finish(g, 5, 25f, true, false); // first finish of Level06: gold 12.1 s, silver 14.1 s
+        // Level05 finished by play, as in the README: gold 12 s, silver 14 s.
+        var g = new Game("Level05");
+        var log = g.Do("wait 3", "tap right", "wait 1.9", "tap right", "wait 2.5", "tap right", "wait 0.6", "tap left", "wait 12");
+        Assert.Contains("scene LevelComplete", log);
         var show = g.Show();
+        Assert.Contains(Root + "TimeText: 0:12.783", show);
+        Assert.Contains(Root + "LevelNameText: Warm Up", show);
+        Assert.Equal("Medal=Silver YourBestTimeMedal=Silver NextMedalMedal=Gold", Medals());
+        Assert.Contains(Root + "NextMedal/NextMedalTimeText: 0:12.000", show);
+        Assert.Subset(show.ToHashSet(), new[] { "button LevelCompleteController/RestartButton", "button LevelCompleteController/ContinueButton" }.ToHashSet());
+        Assert.Contains("scene LevelSelection", g.Do("click ContinueButton", "wait 1"));
+
+        log = Finish(g, 5, 25f, true, false); // first finish of Level06: gold 12.1 s, silver 14.1 s
+        show = g.Show();
         Assert.Contains(Root + "TimeText: 0:25.000", show);
         Assert.Contains(Root + "DifferenceText: ", show);
         Assert.Contains(Root + "LevelNameText: Stepping Stones", show);

@@ -46,6 +46,7 @@ public class LevelSelectionTests
             Save(4, new LevelDynamicData(false, 0.4f, false, false, false, 0));
             Save(4, Done(20.25f, 2), seen: false);
         }, "0.2");
+        Assert.Contains("text LevelSelection/ChameleonCount/CountText: 4", g.Show()); // what was seen last time, then each pop
         g.Do("click BackButton", "wait 3.8"); // no input while the animation runs
         Assert.DoesNotContain("scene MainMenu", g.Log);
         Assert.Equal("level_progress reveal_objectives objective0 objective1 unlock_lock", Sounds(g.Log.ToArray()));
@@ -73,10 +74,10 @@ public class LevelSelectionTests
         g.Do("click RightButton", "wait 1", "swipe left", "wait 1", "move right", "wait 1", "swipe right", "wait 1", "submit", "wait 1");
         Assert.Equal("scene Level03", g.Log.Last(l => l.StartsWith("scene")));
 
-        g = Open(0);
-        foreach (var (click, alert) in new[] { ("LevelButton 2", "LockedAlert"), ("LevelButton 9", "NeedChameleonsAlert"), ("ChameleonCountButton", "ChameleonCountAlert") })
+        g = Open(1); // Level02, locked: submit goes the way of its button
+        foreach (var (command, alert) in new[] { ("submit", "LockedAlert"), ("click LevelButton 2", "LockedAlert"), ("click LevelButton 9", "NeedChameleonsAlert"), ("click ChameleonCountButton", "ChameleonCountAlert") })
         {
-            g.Do("click " + click, "wait 0.5");
+            g.Do(command, "wait 0.5");
             Assert.Contains($"button LevelSelection/{alert}/AlertButton", g.Show());
             g.Do("click AlertButton", "wait 0.5");
             Assert.DoesNotContain(g.Show(), l => l.Contains("Alert"));

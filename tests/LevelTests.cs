@@ -9,9 +9,9 @@ using O = LevelDynamicData.ObjectiveEnum;
 
 public class LevelTests
 {
-	// Level01 by taps: close the objectives screen, then jump the three gaps (a gate turns the player
-	// red over the second; the locked platform after the third wants blue).
-	static readonly string[] ToLockedPlatform = { "wait 2", "click CloseButton", "wait 3", "tap right", "wait 2.5", "tap right", "wait 2.7", "tap right" };
+	// Level01 by taps: close the objectives screen, then jump the three gaps (held over the second,
+	// where a gate turns the player red; the locked platform after the third wants blue).
+	static readonly string[] ToLockedPlatform = { "wait 2", "click CloseButton", "wait 3", "tap right", "wait 3.1", "hold right 0.5", "wait 2.3", "tap right" };
 	static string[] Then(params string[] more) => ToLockedPlatform.Concat(more).ToArray();
 	static LevelDynamicData Saved => PersistentSingleton<GameDataManager>.Instance.LevelDynamicDataForCurrentPlayer(0, 0);
 	static string Line(Game g, string start) => g.Show().First(l => l.StartsWith(start));
@@ -71,12 +71,20 @@ public class LevelTests
 		Assert.Contains("button HUD/TutorialScreens/ObjectivesScreen/UI/CloseButton", shown);
 		g.Do("wait 1");
 		Assert.Equal(shown.Last(), Line(g, "game state=Paused"));
-		// A pause while the region eases time down gives back the region's time scale.
-		g.Do("click CloseButton", "wait 1.95", "click PauseButton", "click ContinueButton", "wait 0.75");
+		// A pause while the region eases time down gives back the region's time scale; a tutorial's pause
+		// menu shows no objectives.
+		g.Do("click CloseButton", "wait 1.95", "click PauseButton");
+		Assert.DoesNotContain(g.Show(), l => l.Contains("PauseMenu/Objective"));
+		g.Do("click ContinueButton", "wait 0.75");
 		Assert.Contains("text HUD/TutorialHUD/Hint/Text: Tap the <color=#D49911>right</color> side to jump", g.Show());
 		float before = Elapsed(g);
 		g.Do("wait 1");
 		Assert.InRange(Elapsed(g) - before, 0.25f, 0.4f);
+		g.Do("tap right", "wait 2.6"); // on to the second gap
+		Assert.Contains("text HUD/TutorialHUD/Hint/Text: <color=#D49911>Hold</color> to jump higher", g.Show());
+		before = Elapsed(g);
+		g.Do("wait 0.5");
+		Assert.InRange(Elapsed(g) - before, 0.1f, 0.25f);
 		Assert.Empty(g.Errors);
 	}
 
@@ -142,8 +150,8 @@ public class LevelTests
 	[Theory]
 	[InlineData("0.6", "Blue state=Playing", false)] // switched early in the air
 	[InlineData("1.4", "Blue state=Playing", true)]  // just before the landing: a boost and its indicator
-	[InlineData("1.6", "Blue state=Playing", true)]  // on the wrong colour, within the grace: a full boost
-	[InlineData("1.7", "Red state=Dead", false)]     // after the grace
+	[InlineData("1.7", "Blue state=Playing", true)]  // on the wrong colour, within the grace: a full boost
+	[InlineData("1.8", "Red state=Dead", false)]     // after the grace
 	public void WrongColourLandingLeavesAGraceToSwitchAndALateSwitchBoosts(string wait, string player, bool boost)
 	{
 		var g = new Game("Level01");

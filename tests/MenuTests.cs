@@ -35,6 +35,10 @@ public class MenuTests
         Assert.Contains("button MainMenu/GameCenterButton disabled", g.Show());
         PlayGameServices.authenticate();
         Assert.Contains("button MainMenu/GameCenterButton", g.Show());
+        g.Do("click EveryplayButton");
+        Assert.Contains("button MainMenu/EveryplayMenu/CloseButton", g.Show());
+        g.Do("click CloseButton");
+        Assert.DoesNotContain("button MainMenu/EveryplayMenu/CloseButton", g.Show());
         Assert.Contains("scene Settings", g.Do("click SettingsButton", "wait 0.5"));
         Assert.Contains("scene MainMenu", g.Do("click BackButton", "wait 0.5"));
         Data.SetLastPlayedLevelForCurrentPlayer(0, 6);
@@ -161,6 +165,15 @@ public class MenuTests
         var camera = Camera.main.transform;
         Assert.True((camera.position - new Vector3(0, 0, -0.3f)).magnitude < 1e-4f && camera.forward.z > 0.9999f); // orbits, faces the target
         Assert.Equal(0.5f, Time.timeScale);
+        string Seen() => g.Show().Single(l => l.StartsWith("camera "));
+        g.Do("point 124 80 0.5"); // the Distance slider, near its right end
+        Assert.EndsWith(" z=-0.79 timeScale=0.50", Seen());
+        float time = Time.time;
+        g.Do("point 100 220 1"); // Time step forward, held
+        Assert.InRange(Time.time - time, 0.04f, 0.08f);
+        Assert.EndsWith(" timeScale=0.00", Seen());
+        g.Do("point 100 255 0.1"); // Play
+        Assert.EndsWith(" timeScale=0.50", Seen());
         Assert.Empty(g.Errors);
 
         var s = new Game("ShakeTest");

@@ -4,6 +4,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using B = Build;
 
@@ -42,8 +43,6 @@ public static partial class Scenes
 
 	static void BuildLevel(int number)
 	{
-		// A level opened by name plays that level.
-		MainGameSetup.Setup(0, number - 1);
 		bool tutorial = PersistentSingleton<GameDataManager>.Instance.LevelStaticData(0, number - 1).IsTutorial;
 		Material red = Mat(new Color(0.91f, 0.25f, 0.36f)), blue = Mat(new Color(0.2f, 0.56f, 0.92f)), neutral = Mat(new Color(0.6f, 0.6f, 0.6f)), black = Mat(Color.black);
 		var fx = Mat(Color.white);
@@ -280,6 +279,7 @@ public static partial class Scenes
 		var gameplay = flow.Add<GameplayManager>();
 		flow.Add<GameSoundController>().Set("_gameplayManager", gameplay);
 
+		B.Go("EventSystem").Add<EventSystem>();
 		var hud = B.Go("HUD");
 		var hudManager = hud.Add<HUDManager>();
 		var topBar = B.Go("TopBar", hud).Add<HUDTopBar>();
@@ -295,6 +295,7 @@ public static partial class Scenes
 		PauseObjective Objective(int i)
 		{
 			var o = B.Go("Objective" + i, menuGo).Add<PauseObjective>();
+			PanelAnimation.Follow(o.gameObject, menu._animator, "Tutorial", hideWhenSet: true); // tutorials have no objectives
 			o._checkmarkImage = B.Image("Checkmark", o.gameObject);
 			o._detailText = B.Text("Detail", o.gameObject);
 			o._lockImage = B.Image("Lock", o.gameObject);
@@ -364,6 +365,7 @@ public static partial class Scenes
 			region._timeScale = timeScale;
 		}
 		Region("TapToJump", x1 - 3f, x1, 0.3f);
+		Region("HoldToJump", x2 - 3f, x2, 0.3f);
 		Region("JumpAndSwitch", x3 - 2f, x3, 0.5f);
 		Region("TapToSwitch", x3, x4, 0.3f);
 		Tutorial script = (number % 3) switch { 1 => level.Add<IntroTutorial>(), 2 => level.Add<Tutorial1>(), _ => level.Add<Tutorial2>() };

@@ -1,5 +1,6 @@
 // The menu scenes: Intro, MainMenu, Settings, Help, HintMenu, Demo, MobileDemo, and the debug scenes
 // IconCreator and ShakeTest.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -31,9 +32,10 @@ public static partial class Scenes
         var manager = menu.Add<MainMenuManager>();
         MenuButton("StartButton", menu, manager, "MainMenuPlay");
         MenuButton("SettingsButton", menu, manager, "MainMenuSettings");
+        Button everyplayButton;
         manager.Set("_animator", menu.Anim())
             .Set("_gameCenterButton", MenuButton("GameCenterButton", menu, manager, "MainMenuAchievements"))
-            .Set("_everyplayButton", MenuButton("EveryplayButton", menu, manager, null));
+            .Set("_everyplayButton", everyplayButton = MenuButton("EveryplayButton", menu, manager, null));
 
         var character = Make.Go("Character", menu);
         var color = character.Add<PlayerColor>();
@@ -46,6 +48,7 @@ public static partial class Scenes
         var everyplayMenu = everyplay.Add<EveryplayMenuController>().Set("_animator", everyplay.Anim());
         PanelAnimation.Follow(everyplay, everyplay.GetComponent<Animator>(), "Show");
         Make.Button("CloseButton", everyplay, everyplayMenu);
+        everyplayButton.onClick.AddListener(everyplayMenu.ShowMenu); // the button's click list holds both
 
         MenuMusic();
         Make.Activate();
@@ -54,6 +57,7 @@ public static partial class Scenes
 
     static void BuildSettings()
     {
+        Make.Go("EventSystem").Add<EventSystem>();
         var main = Make.Go("Main");
         var manager = main.Add<SettingsMenuManager>().Set("_animator", main.Anim());
         MenuLabel(main, "SettingsTitle", "Title");
@@ -105,6 +109,7 @@ public static partial class Scenes
 
     static void BuildHelp()
     {
+        Make.Go("EventSystem").Add<EventSystem>();
         var help = Make.Go("Help");
         var manager = help.Add<HelpMenuManager>().Set("_animator", help.Anim());
         foreach (var key in new[] { "HelpTitle", "HelpJump", "HelpSwitch", "HelpGround", "HelpObjectives", "HelpChameleons" })
@@ -114,6 +119,7 @@ public static partial class Scenes
 
     static void BuildHintMenu()
     {
+        Make.Go("EventSystem").Add<EventSystem>();
         var menu = Make.Go("HintMenu");
         var manager = menu.Add<HintMenuManager>();
         manager._animator = menu.Anim();
@@ -129,6 +135,7 @@ public static partial class Scenes
 
     static void DemoMenu(DemoMenuManager.DemoTypeEnum type)
     {
+        Make.Go("EventSystem").Add<EventSystem>();
         var menu = Make.Go("DemoMenu");
         var manager = menu.Add<DemoMenuManager>().Set("_animator", menu.Anim()).Set("_demoType", type)
             .Set("_prevBestTimeText", Make.Text("PrevBestTimeText", menu)).Set("_hideCursor", type == DemoMenuManager.DemoTypeEnum.Desktop);
@@ -142,6 +149,15 @@ public static partial class Scenes
         var camera = Make.Go("Camera").Add<Camera>();
         camera.gameObject.tag = "MainCamera";
         Make.Go("IconCreator").Add<IconCreator>().Set("_camera", camera).Set("_target", target.transform);
+    }
+
+    /// <summary>IconCreator's line for `show`: where its camera is, and the time scale.</summary>
+    public static IEnumerable<string> ShowIconCreator()
+    {
+        if (Object.FindObjectOfType<IconCreator>() == null)
+            yield break;
+        var p = Camera.main.transform.position;
+        yield return System.FormattableString.Invariant($"camera x={p.x:0.00} y={p.y:0.00} z={p.z:0.00} timeScale={Time.timeScale:0.00}");
     }
 
     static void BuildShakeTest()

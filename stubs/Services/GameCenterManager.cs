@@ -1,9 +1,9 @@
-// Stand-in for the Game Center manager: Game Center is not on this platform, so the local player is the Play Games one.
+// Stand-in for the Game Center manager: Game Center is not on this platform, so no local player is signed in to it.
 using UnityEngine;
 
 public class GameCenterManager : MonoBehaviour
 {
-	public bool IsLocalPlayerAuthenticated => Prime31.PlayGameServices.SignedIn;
+	public bool IsLocalPlayerAuthenticated => false;
 
 	public void LoadAchievements()
 	{

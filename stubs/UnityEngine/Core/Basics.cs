@@ -171,7 +171,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Stationary, Ended, Canceled }
 
     public struct Touch
     {
@@ -225,7 +225,7 @@ namespace UnityEngine
         public static int height => 1080;
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
     public static class Cursor
     {
         public static bool visible = true;
@@ -264,7 +264,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {

@@ -350,7 +350,7 @@ namespace UnityEngine
             go.transform._localScale = st._localScale;
             if (st is RectTransform srt && go.transform is RectTransform drt)
             {
-                drt.anchorMin = srt.anchorMin; drt.anchorMax = srt.anchorMax; drt.pivot = srt.pivot;
+                drt.pivot = srt.pivot;
                 drt.anchoredPosition = srt.anchoredPosition; drt.sizeDelta = srt.sizeDelta;
             }
             foreach (var c in src.components)

@@ -42,7 +42,6 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.scene = Engine.DontDestroyScene;
         }
 
-        public static Object Instantiate(Object original) => Engine.Clone(original);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));

@@ -30,7 +30,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
-        public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p)
@@ -101,8 +100,8 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public enum Axis { Horizontal, Vertical }
-        public Vector2 anchorMin = Vector2.zero, anchorMax = Vector2.zero, pivot = new Vector2(0.5f, 0.5f);
+        public enum Axis { Horizontal }
+        public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition, sizeDelta = new Vector2(100, 100);
 
         // Sizes are taken from sizeDelta alone (anchors as points); offsets move the edges.
@@ -117,10 +116,6 @@ namespace UnityEngine
             get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot);
             set { var min = offsetMin; sizeDelta = value - min; anchoredPosition = min + Vector2.Scale(sizeDelta, pivot); }
         }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal) sizeDelta = new Vector2(size, sizeDelta.y);
-            else sizeDelta = new Vector2(sizeDelta.x, size);
-        }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size) => sizeDelta = new Vector2(size, sizeDelta.y);
     }
 }

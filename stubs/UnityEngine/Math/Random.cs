@@ -1,4 +1,4 @@
-// Stand-in for Unity's Random: a seedable, repeatable source on System.Random (seed 0 until InitState).
+// Stand-in for Unity's Random: a seedable, repeatable source on System.Random (seed 0).
 using System;
 
 namespace UnityEngine
@@ -6,8 +6,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random _random = new System.Random(0);
-
-		public static void InitState(int seed) { _random = new System.Random(seed); }
 
 		// min..max, both included.
 		public static float Range(float min, float max) => min + (max - min) * (float)_random.NextDouble();

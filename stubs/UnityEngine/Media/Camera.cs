@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox = 1, Color = 2, Depth = 3, Nothing = 4 }
     public enum RenderingPath { UsePlayerSettings = -1, Forward = 1 }
 
     public class Camera : Behaviour

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Graphics, GL, Gizmos and GUI: drawing calls draw nothing, GUI controls return the value given, and OnGUI runs once a frame after the cameras render.
+// Stand-in for Unity's Graphics, GL, Gizmos and GUI: drawing calls draw nothing, GUI controls answer the pointer (a touch), and OnGUI runs once a frame after the cameras render.
 using System.Linq;
 
 namespace UnityEngine
@@ -23,9 +23,26 @@ namespace UnityEngine
     public static class GUI
     {
         public static void Label(Rect position, string text) { }
-        public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) => value;
-        public static bool Button(Rect position, string text) => false;
-        public static bool RepeatButton(Rect position, string text) => false;
+        // A slider held inside its rect takes the value at the pointer's x across it.
+        public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) =>
+            Held(position, false, out float x) ? leftValue + (rightValue - leftValue) * Mathf.Clamp01((x - position.x) / position.width) : value;
+        // A press when the pointer goes down inside the rect; a repeat button while it is held there.
+        public static bool Button(Rect position, string text) => Held(position, true, out _);
+        public static bool RepeatButton(Rect position, string text) => Held(position, false, out _);
+
+        // The pointer is a touch (the mouse, as Unity simulates it), in GUI coordinates: y from the top.
+        static bool Held(Rect r, bool justDown, out float x)
+        {
+            foreach (var t in Input.touches)
+            {
+                x = t.position.x;
+                float y = Screen.height - t.position.y;
+                if (t.phase != TouchPhase.Ended && (!justDown || t.phase == TouchPhase.Began)
+                    && x >= r.x && x < r.x + r.width && y >= r.y && y < r.y + r.height) return true;
+            }
+            x = 0f;
+            return false;
+        }
 
         // OnGUI goes to each object with an enabled, started script that has one.
         internal static void Repaint()

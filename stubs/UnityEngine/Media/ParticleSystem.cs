@@ -16,15 +16,14 @@ namespace UnityEngine
             public bool enabled { get => system._emissionEnabled; set => system._emissionEnabled = value; }
         }
 
-        bool _emissionEnabled = true, _playing;
+        bool _emissionEnabled = true;
         int _count;
 
         public EmissionModule emission => new EmissionModule { system = this };
         /// <summary>Every particle emitted so far (none expire here).</summary>
         public int particleCount => _count;
-        public bool isPlaying => _playing;
 
-        public void Play() => _playing = true;
+        public void Play() { }
         public void Emit(int count) => _count += System.Math.Max(count, 0);
         public void Emit(EmitParams emitParams, int count) => _count += System.Math.Max(count, 0);
     }

@@ -11,7 +11,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         Texture2D() { }
-        public Texture2D(int width, int height) { _width = width; _height = height; }
     }
 
     public struct RenderBuffer { }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D colliders: box and circle shapes in world space (scaled; boxes turn with z).
+// Stand-in for Unity's 2D colliders: box shapes in world space (scaled; they turn with z).
 using System;
 
 namespace UnityEngine
@@ -18,36 +18,8 @@ namespace UnityEngine
 		internal abstract bool Sweep(Vector2 c, float r, Vector2 dir, float max, out float t, out Vector2 normal);
 	}
 
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-
-		internal float Radius
-		{
-			get { var s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); }
-		}
-
-		internal override bool Touch(Vector2 c, float r, out Vector2 point, out Vector2 normal, out float depth)
-		{
-			var center = Center;
-			float R = Radius, dx = c.x - center.x, dy = c.y - center.y, len = MathF.Sqrt(dx * dx + dy * dy);
-			normal = len > 1e-6f ? new Vector2(dx / len, dy / len) : new Vector2(0f, 1f);
-			point = new Vector2(center.x + normal.x * R, center.y + normal.y * R);
-			depth = R + r - len;
-			return depth > 0f;
-		}
-
-		internal override bool Sweep(Vector2 c, float r, Vector2 dir, float max, out float t, out Vector2 normal)
-		{
-			var center = Center;
-			normal = default(Vector2);
-			if (!Physics2D.RayCircle(c, dir, center, Radius + r, out t) || t > max)
-				return false;
-			float hx = c.x + dir.x * t - center.x, hy = c.y + dir.y * t - center.y, len = MathF.Sqrt(hx * hx + hy * hy);
-			normal = len > 1e-6f ? new Vector2(hx / len, hy / len) : new Vector2(-dir.x, -dir.y);
-			return true;
-		}
-	}
+	// Only named by a field (GroundedCheckOld); no scene makes one.
+	public abstract class CircleCollider2D : Collider2D { }
 
 	public class BoxCollider2D : Collider2D
 	{
@@ -118,20 +90,6 @@ namespace UnityEngine
 				{
 					float ft = (s * (h.y + r) - p.y) / d.y;
 					if (ft >= 0f && ft < t && Math.Abs(p.x + d.x * ft) <= h.x) { t = ft; n = new Vector2(0f, s); }
-				}
-			}
-			// The rounded corners.
-			if (r > 0f)
-			{
-				for (int i = 0; i < 4; i++)
-				{
-					var k = new Vector2((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y);
-					float ct;
-					if (Physics2D.RayCircle(p, d, k, r, out ct) && ct < t)
-					{
-						t = ct;
-						n = new Vector2((p.x + d.x * ct - k.x) / r, (p.y + d.y * ct - k.y) / r);
-					}
 				}
 			}
 			normal = Physics2D.Rotate(n, a);

@@ -107,11 +107,8 @@ namespace UnityEngine
 				var solids = colliders.Where(c => c.gameObject != body.gameObject && !c.isTrigger).ToArray();
 				// Moves in pieces of at most half the body's smallest extent, so it can't pass through.
 				float reach = float.PositiveInfinity;
-				foreach (var c in own)
-				{
-					var box = c as BoxCollider2D;
-					reach = Math.Min(reach, box != null ? Math.Min(box.Half.x, box.Half.y) : ((CircleCollider2D)c).Radius);
-				}
+				foreach (BoxCollider2D box in own)
+					reach = Math.Min(reach, Math.Min(box.Half.x, box.Half.y));
 				var v = body.velocity;
 				float move = MathF.Sqrt(v.x * v.x + v.y * v.y) * dt;
 				int steps = own.Length == 0 || reach <= 0f ? 1 : Math.Clamp((int)MathF.Ceiling(move / (0.5f * reach)), 1, 64);
@@ -157,17 +154,6 @@ namespace UnityEngine
 		// Whether a overlaps b, and the way out for a.
 		private static bool Penetration(Collider2D a, Collider2D b, out Vector2 normal, out float depth)
 		{
-			Vector2 point;
-			var circle = a as CircleCollider2D;
-			if (circle != null)
-				return b.Touch(circle.Center, circle.Radius, out point, out normal, out depth);
-			circle = b as CircleCollider2D;
-			if (circle != null)
-			{
-				bool hit = a.Touch(circle.Center, circle.Radius, out point, out normal, out depth);
-				normal = new Vector2(-normal.x, -normal.y);
-				return hit;
-			}
 			// Box against box, as axis-aligned boxes.
 			var ba = (BoxCollider2D)a;
 			var bb = (BoxCollider2D)b;
@@ -229,21 +215,6 @@ namespace UnityEngine
 				return v;
 			float cos = MathF.Cos(angle), sin = MathF.Sin(angle);
 			return new Vector2(cos * v.x - sin * v.y, sin * v.x + cos * v.y);
-		}
-
-		// Ray from o along unit d against a circle: the first t >= 0 (0 when o is inside).
-		internal static bool RayCircle(Vector2 o, Vector2 d, Vector2 center, float radius, out float t)
-		{
-			t = 0f;
-			float mx = o.x - center.x, my = o.y - center.y;
-			float b = mx * d.x + my * d.y, c = mx * mx + my * my - radius * radius;
-			if (c > 0f && b > 0f)
-				return false;
-			float disc = b * b - c;
-			if (disc < 0f)
-				return false;
-			t = Math.Max(0f, -b - MathF.Sqrt(disc));
-			return true;
 		}
 	}
 }

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace UnityEngine.EventSystems
 {
-    public enum MoveDirection { Left, Up, Right, Down, None }
+    public enum MoveDirection { Left, Right, None }
 
     public class BaseEventData
     {
