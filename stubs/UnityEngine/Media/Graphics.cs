@@ -25,7 +25,7 @@ namespace UnityEngine
         public static void Label(Rect position, string text) { }
         // A slider held inside its rect takes the value at the pointer's x across it.
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) =>
-            Held(position, false, out float x) ? leftValue + (rightValue - leftValue) * Mathf.Clamp01((x - position.x) / position.width) : value;
+            Held(position, false, out float x) ? Mathf.Lerp(leftValue, rightValue, (x - position.x) / position.width) : value;
         // A press when the pointer goes down inside the rect; a repeat button while it is held there.
         public static bool Button(Rect position, string text) => Held(position, true, out _);
         public static bool RepeatButton(Rect position, string text) => Held(position, false, out _);
