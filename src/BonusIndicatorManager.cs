@@ -6,6 +6,9 @@ public class BonusIndicatorManager : MonoBehaviour {
   public void ShowBonus(string text, Color color) {
     GameObject bonusIndicator = _bonusIndicatorPrefab.Spawn();
     bonusIndicator.transform.SetParent(transform, false);
+    DoubleColorText doubleColorText = bonusIndicator.GetComponent<DoubleColorText>();
+    doubleColorText._color0 = color;
+    doubleColorText.Text = text;
     bonusIndicator.transform.localEulerAngles = new Vector3(0f, 0f, _sideSwitch ? Random.Range(-4f, 0f) : Random.Range(0f, 4f));
 
     _sideSwitch = !_sideSwitch;

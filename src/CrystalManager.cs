@@ -50,7 +50,9 @@ public class CrystalManager : Singleton<CrystalManager>
 			{
 				foreach (Crystal crystal in _crystals)
 				{
-					crystal.gameObject.SetActive(!value);
+					// A picked crystal destroys itself but stays counted in the list.
+					if (crystal != null)
+						crystal.gameObject.SetActive(!value);
 				}
 			}
 

@@ -122,6 +122,7 @@ public class HMTrail : MonoBehaviour {
 
     private void OnDestroy() {
         Destroy(_trailGameObject);
+        Destroy(_mesh);
     }
 
     private void LateUpdate () {
@@ -273,6 +274,7 @@ public class HMTrail : MonoBehaviour {
         for (int i = 0; i < _triangles.Length; i++) {
             _triangles[i] = 0;
         }
+        _trianglesChanged = true;
         for (int i = 0; i < _maxSegments; i++) {
             _segments[i].LifeTime = 0.0f;
             _segments[i].PrevLifeTime = 0.0f;

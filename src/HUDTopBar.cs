@@ -19,7 +19,9 @@ public class HUDTopBar : MonoBehaviour
     {
         set
         {
-            int intSeconds = Mathf.FloorToInt(value);
+            // Rounded to hundredths first, so 0.996 carries into the seconds and shows "01.00".
+            int hundredths = Mathf.RoundToInt(value * 100);
+            int intSeconds = hundredths / 100;
 
             // Reuses one builder for every update rather than creating a new string builder.
             _stringBuilder.Remove(0, _stringBuilder.Length);
@@ -32,7 +34,7 @@ public class HUDTopBar : MonoBehaviour
             _stringBuilder.AppendNumber(intSeconds);
             _stringBuilder.Append(".");
 
-            int restOfSeconds = Mathf.Clamp(Mathf.RoundToInt((value - intSeconds) * 100), 0, 99);
+            int restOfSeconds = hundredths % 100;
             if (restOfSeconds < 10)
             {
                 _stringBuilder.Append("0");

@@ -62,6 +62,7 @@ public class LeaderboardsManager : PersistentSingleton<LeaderboardsManager>
             if (!PlayGameServices.isSignedIn())
             {
                 completion?.Invoke(true, leaderboardID, null);
+                return;
             }
 
             GPGManager.loadScoresFailedEvent += leaderboardFailHandler;
@@ -80,6 +81,8 @@ public class LeaderboardsManager : PersistentSingleton<LeaderboardsManager>
     {
         GPGManager.loadScoresFailedEvent -= leaderboardFailHandler;
         GPGManager.loadScoresSucceededEvent -= leaderboardSucceedSocial;
+        GPGManager.loadScoresSucceededEvent -= leaderboardSucceedPublic;
+        completionCallback?.Invoke(true, currentLeaderboardLoading, null);
     }
 
     public void leaderboardSucceedSocial(List<GPGScore> scores)
@@ -95,9 +98,13 @@ public class LeaderboardsManager : PersistentSingleton<LeaderboardsManager>
 
     public void leaderboardSucceedPublic(List<GPGScore> scores)
     {
+        GPGManager.loadScoresSucceededEvent -= leaderboardSucceedPublic;
+        GPGManager.loadScoresFailedEvent -= leaderboardFailHandler;
+
         if (socialScores == null || (scores == null && completionCallback != null))
         {
             completionCallback?.Invoke(true, currentLeaderboardLoading, null);
+            return;
         }
         else if (socialScores == null || (scores == null && completionCallback == null))
         {
@@ -106,7 +113,6 @@ public class LeaderboardsManager : PersistentSingleton<LeaderboardsManager>
 
         var combinedLeaderboard = new CombinedLeaderboard(socialScores, scores);
         _leaderboards[currentLeaderboardLoading] = combinedLeaderboard;
-        GPGManager.loadScoresSucceededEvent -= leaderboardSucceedPublic;
 
         if (completionCallback != null)
         {

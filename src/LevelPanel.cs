@@ -323,7 +323,7 @@ public class LevelPanel : MonoBehaviour {
 				// null is false then) or after a newer request replaced _leaderboardID; either way
 				// the result is dropped. On error the cached texts and ShowLeaderboard stay as
 				// they were, only the loading flag is cleared.
-				if(this != null && loadedLeaderboardID == leaderboardID) {
+				if(this != null && loadedLeaderboardID == _leaderboardID) {
 					_levelStateAnimator.SetBool("LeaderboardLoading", false);
 					if(!error) {
 						CreateNamesAndScores(combinedLeaderboard.FriendsLeaderboard, out _friendsLeaderboardNames, out _friendsLeaderboardScores);

@@ -632,7 +632,8 @@ public class LevelSelectionManager : MonoBehaviour, IEventSystemHandler, ISubmit
 
 	void Update()
 	{
-		if(Input.GetButtonDown("Cancel"))
+		// Back is input too, so it waits while the event system is off.
+		if(Input.GetButtonDown("Cancel") && _eventSystem.activeSelf)
 		{
 			GoToMainMenu();
 		}

@@ -75,10 +75,10 @@ public class MusicManager : PersistentSingleton<MusicManager>
 
 				// When music is muted, the clip is assigned but not played. The volume handler
 				// starts it later when the volume rises.
+				_audioSource.loop = _loopNextTrack;
 				if (_globalMusicVolume > 0.01f)
 				{
 					_audioSource.Play();
-					_audioSource.loop = _loopNextTrack;
 				}
 
 				_nextMusicAudioClip = null;

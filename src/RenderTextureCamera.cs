@@ -21,14 +21,14 @@ public class RenderTextureCamera : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Binds _myTargetTexture before this camera draws and clears it by testing the clear-flag
-	/// bits, using backgroundColor.
+	/// Binds _myTargetTexture before this camera draws and clears it as its clear flags (a plain
+	/// enum, not bits) say, using backgroundColor.
 	/// </summary>
 	private void OnPreRender()
 	{
 		Graphics.SetRenderTarget(_myTargetTexture);
-		bool clear = ((_camera.clearFlags & CameraClearFlags.Color) != 0);
-		bool clear2 = ((_camera.clearFlags & CameraClearFlags.Depth) != 0);
-		GL.Clear(clear, clear2, _camera.backgroundColor);
+		bool clear = (_camera.clearFlags == CameraClearFlags.Skybox || _camera.clearFlags == CameraClearFlags.Color);
+		bool clear2 = (_camera.clearFlags != CameraClearFlags.Nothing);
+		GL.Clear(clear2, clear, _camera.backgroundColor);
 	}
 }

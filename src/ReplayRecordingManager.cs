@@ -62,6 +62,7 @@ public class ReplayRecordingManager : PersistentSingleton<ReplayRecordingManager
 	private void HandleThumbnailTextureReady(Texture2D texture, bool portrait)
 	{
 		_thumbnailWasTaken = true;
+		_lastThumbnailTexture = texture;
 		// Fires with the texture as received. Cropping is left to listeners.
 		if (this.NewRecordingTextureReadyEvent != null)
 		{

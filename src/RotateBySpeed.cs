@@ -20,9 +20,9 @@ public class RotateBySpeed : MonoBehaviour
 
 	private void Update()
 	{
-		// Clamped speed divided by the speed span; with the defaults a speed of 1 gives t = 0.5,
+		// Clamped speed's place in the speed span; with the defaults a speed of 0 gives t = 0.5,
 		// the middle rotation.
-		var newRotation = Mathf.Lerp(_minRotation, _maxRotation, Mathf.Clamp(_rigidbody.velocity.x, _minSpeed, _maxSpeed) / (_maxSpeed - _minSpeed));
+		var newRotation = Mathf.Lerp(_minRotation, _maxRotation, (Mathf.Clamp(_rigidbody.velocity.x, _minSpeed, _maxSpeed) - _minSpeed) / (_maxSpeed - _minSpeed));
 
 		// Eases toward the target each frame by a factor of _smooth * deltaTime.
 		_currentRotation = Mathf.Lerp(_currentRotation, newRotation, _smooth * Time.deltaTime);

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using ExtensionMethods;
 
 /// <summary>
 /// Fades one clip in on play and out on stop; the source starts silent so playback always begins
@@ -40,12 +41,12 @@ public class SingleLongSoundPlayer : MonoBehaviour
 	{
 		_audioSource.clip = _audioClip;
 		_audioSource.Play( );
-		StartCoroutine( FadeTo( LocalSettings.SoundVolume * _volume ) );
+		this.StartUniqueCoroutine( FadeTo, LocalSettings.SoundVolume * _volume );
 	}
 
 	public void StopSound( )
 	{
-		StartCoroutine( FadeTo( 0 ) );
+		this.StartUniqueCoroutine( FadeTo, 0f );
 	}
 
 	IEnumerator FadeTo( float destinationVolume )

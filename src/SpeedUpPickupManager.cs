@@ -18,7 +18,9 @@ public class SpeedUpPickupManager : Singleton<SpeedUpPickupManager>
 			{
 				foreach (SpeedUpPickup item in _speedUpPickups)
 				{
-					item.gameObject.SetActive(item.NumberOfObjectivesToUnlockThis <= _numberOfFinishedObjectives);
+					// A picked pickup is destroyed 1.5 s later but stays in the list.
+					if (item != null)
+						item.gameObject.SetActive(item.NumberOfObjectivesToUnlockThis <= _numberOfFinishedObjectives);
 				}
 			}
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using ExtensionMethods;
 
 public class SpeedUpPickupPlayerBoost : MonoBehaviour {
 
@@ -47,9 +48,8 @@ public class SpeedUpPickupPlayerBoost : MonoBehaviour {
 			_playerMovement.UseSkateFriction = true;
 			if (SkatingDidStartEvent != null)
 				SkatingDidStartEvent ();
-			// Every Skate pickup starts its own timer, and the first to finish turns skating off.
-			// A second pickup inside the window therefore does not extend it.
-			StartCoroutine(DisableSkateFrictionAfterDelay(_skatingDuration));
+			// A second Skate pickup inside the window restarts the timer, as the indicator restarts.
+			this.StartUniqueCoroutine(DisableSkateFrictionAfterDelay, _skatingDuration);
 		}
 	}
 

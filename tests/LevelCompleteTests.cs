@@ -82,6 +82,10 @@ public class LevelCompleteTests
         Assert.Contains("scene LevelSelection", g.Do("click ContinueButton", "wait 1"));
         Finish(g, 5, 30f, false, false, wait: "1");
         Assert.Contains("scene LevelSelection", g.Do("submit", "wait 1"));
+
+        Finish(g, 5, 30f, false, false, wait: "0.2"); // left while the jingle still fades in: it fades out and stops
+        g.Do("cancel", "wait 0.6");
+        Assert.False(Engine.Components<SingleLongSoundPlayer>().Single(p => p.name == "FinishedJingleSound").GetComponent<AudioSource>().isPlaying);
         Assert.Empty(g.Errors);
     }
 

@@ -118,6 +118,11 @@ public class LevelSelectionTests
         var g = Open(19, () => Save(19, Done(2f, 0)));
         g.Do("click LeftButton", "wait 1", "click RightButton", "wait 1");
         Assert.Equal(2, g.Log.Count(l => l.StartsWith("service PlayGameServices.loadScoresForLeaderboard leaderboard_level20")));
+
+        // Signed out, a page that stays gives up at once and asks the service nothing.
+        g = Open(18, () => { Save(18, Done(2f, 0)); PersistentSingleton<GooglePlayManager>.Instance.ForceSignout(); });
+        g.Do("click LeftButton", "wait 1", "click RightButton", "wait 1");
+        Assert.DoesNotContain(g.Log, l => l.StartsWith("service PlayGameServices.loadScoresForLeaderboard"));
     }
 
     // presented and real: progress below 1 is an unfinished level, 1 a finished one with that many objectives.

@@ -51,6 +51,8 @@ public class LevelTests
 		g.Do("wait 1", "key Cancel"); // time stopped; one Cancel does not continue
 		Assert.Equal(state, Line(g, "game"));
 		Assert.Equal(at, Line(g, "player"));
+		Engine.Components<HUDTopBar>().Single().ElapsedTime = 0.996f; // the hundredths carry into the seconds
+		Assert.StartsWith("game state=Paused time=01.00 ", Line(g, "game"));
 		g.Do("key Cancel", "wait 0.5");
 		Assert.StartsWith("game state=Playing time=02.0", Line(g, "game"));
 		g.Do("click PauseButton", "wait 0.5", "click ContinueButton", "wait 0.5");
@@ -108,6 +110,13 @@ public class LevelTests
 		foreach (var ps in new[] { "JumpPS", "Jump0PS", "GroundMovementPS", "FlyingPS", "SkateGroundPS" })
 			Assert.True(Find<ParticleSystem>(ps).particleCount > 0, ps);
 		Assert.Contains(Find<MeshFilter>("HMTrailMeshRenderer").mesh.triangles, i => i != 0);
+		var trail = Engine.Components<HMTrail>().Single();
+		g.Do("key Cancel"); // paused, the player stays still: a re-enabled trail starts empty
+		trail.enabled = false;
+		trail.enabled = true;
+		g.Do("wait 0.1");
+		Assert.DoesNotContain(Find<MeshFilter>("HMTrailMeshRenderer").mesh.triangles, i => i != 0);
+		g.Do("key Cancel", "key Cancel");
 		Assert.Equal(0f, Find<Animator>("Character").GetLayerWeight(1)); // no run layer in the air
 		var chameleon = Find<CharacterColors>("Character")._chameleonMaterial.color;
 		Assert.True(chameleon.b > chameleon.r);
@@ -132,7 +141,7 @@ public class LevelTests
 		Assert.NotEqual(new Vector3(6f, 4f, 2f), Pos("SinMove"));
 		Assert.NotEqual(new Vector3(10f, 5f, 2f), Pos("MoveInCircle"));
 		Assert.True(Pos("MoveInDirection").x < 19.2f);
-		Assert.NotEqual(0f, Find<Transform>("RotateBySpeed").eulerAngles.z);
+		Assert.InRange(Find<Transform>("RotateBySpeed").eulerAngles.z, 2.9f, 3.1f); // 0.5 of the -1..1 speeds: 3 of the -6..6 degrees
 		Assert.Equal(3.5f, Pos("RMSMove").y, 3);
 		Assert.True(Find<Transform>("Sparkle").gameObject.activeSelf);
 		Assert.True(Find<ParticleSystem>("Dust").emission.enabled);
@@ -158,7 +167,7 @@ public class LevelTests
 		var log = g.Do(Then("wait " + wait, "tap left", "wait 0.4"));
 		Assert.Contains(" color=" + player + " ", Line(g, "player"));
 		Assert.Equal(boost, log.Any(l => l.StartsWith("sound late_switch")));
-		Assert.Equal(boost, g.Show().Any(l => l.StartsWith("text HUD/BonusIndicators/") && l.EndsWith(": Late switch")));
+		Assert.Equal(boost, g.Show().Any(l => l.StartsWith("text HUD/BonusIndicators/") && l.EndsWith(": <color=#FFFFFF>Late</color> <color=#000000>switch</color>")));
 		Assert.Empty(g.Errors);
 	}
 

@@ -307,7 +307,7 @@ public static partial class Scenes
 		B.Button("HomeButton", menuGo, menu);
 		B.Button("RestartButton", menuGo, menu);
 		B.Button("ContinueButton", menuGo, menu);
-		var bonus = B.Text("BonusIndicator", prefabs, "Late switch").gameObject;
+		var bonus = B.Text("BonusIndicator", prefabs).gameObject;
 		bonus.Add<DoubleColorText>();
 		bonus.Add<BonusIndicator>();
 		var bonuses = B.Go("BonusIndicators", hud).Add<BonusIndicatorManager>();
