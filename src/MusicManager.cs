@@ -73,9 +73,10 @@ public class MusicManager : PersistentSingleton<MusicManager>
 				// a 120 s clip, that is anywhere from 0 to 60 s.
 				_audioSource.time = _randomStartPosition ? Random.Range(0, _audioSource.clip.length * 0.5f) : 0;
 
+				_audioSource.loop = _loopNextTrack;
+
 				// When music is muted, the clip is assigned but not played. The volume handler
 				// starts it later when the volume rises.
-				_audioSource.loop = _loopNextTrack;
 				if (_globalMusicVolume > 0.01f)
 				{
 					_audioSource.Play();
