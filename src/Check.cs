@@ -15,8 +15,7 @@ public static class Check {
     }
 
     public static void Array(UnityEngine.Object[] objs, int expectedCount, bool minimum = false) {
-        // The object cast checks the plain reference.
-        Assert.IsNotNull((object)objs);
+        Assert.IsNotNull(objs);
         if(!minimum) {
             Assert.AreEqual(expectedCount, objs.Length);
         } else {

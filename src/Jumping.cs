@@ -8,7 +8,7 @@ public class Jumping : MonoBehaviour
 
 	private void Start()
 	{
-		_transform = base.transform;
+		_transform = transform;
 		_startPos = _transform.position;
 	}
 

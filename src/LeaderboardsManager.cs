@@ -119,10 +119,6 @@ public class LeaderboardsManager : PersistentSingleton<LeaderboardsManager>
             completionCallback(false, currentLeaderboardLoading, combinedLeaderboard);
             socialScores = null;
         }
-        else
-        {
-            return;
-        }
     }
 
     public void ReportScore(string leaderboardID, int score)

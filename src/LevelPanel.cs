@@ -168,8 +168,7 @@ public class LevelPanel : MonoBehaviour {
 				_backgroundCanvasGroup.blocksRaycasts = false;
 				_backgroundCanvasGroup.interactable = false;
 				for(int i = 0; i < _contentObjects.Length; i++) {
-					GameObject obj = _contentObjects[i];
-					obj.SetActive(false);
+					_contentObjects[i].SetActive(false);
 				}
 			}
 		}
@@ -180,8 +179,7 @@ public class LevelPanel : MonoBehaviour {
 				_backgroundCanvasGroup.blocksRaycasts = true;
 				_backgroundCanvasGroup.interactable = true;
 				for(int i = 0; i < _contentObjects.Length; i++) {
-					GameObject obj = _contentObjects[i];
-					obj.SetActive(true);
+					_contentObjects[i].SetActive(true);
 				}
 			}
 		}

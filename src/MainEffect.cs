@@ -103,31 +103,31 @@ public class MainEffect : MonoBehaviour
 		_camera = GetComponent<Camera>();
 		// Child cameras stay disabled so they draw only when Render is called below. Parenting
 		// keeps them aligned with this camera.
-		GameObject gameObject = new GameObject("Unblurred Camera", typeof(Camera));
-		gameObject.transform.position = base.transform.position;
-		gameObject.transform.rotation = base.transform.rotation;
-		gameObject.transform.parent = base.transform;
-		_unblurredCamera = gameObject.GetComponent<Camera>();
+		GameObject unblurredCameraObject = new GameObject("Unblurred Camera", typeof(Camera));
+		unblurredCameraObject.transform.position = transform.position;
+		unblurredCameraObject.transform.rotation = transform.rotation;
+		unblurredCameraObject.transform.parent = transform;
+		_unblurredCamera = unblurredCameraObject.GetComponent<Camera>();
 		_unblurredCamera.enabled = false;
 		_unblurredCamera.renderingPath = RenderingPath.Forward;
 		// Draws over the blurred image without clearing, so depth testing against the main scene
 		// still applies.
 		_unblurredCamera.clearFlags = CameraClearFlags.Nothing;
-		_unblurredCamera.cullingMask = (int)_unblurredLayerMask;
+		_unblurredCamera.cullingMask = _unblurredLayerMask;
 		_unblurredCamera.useOcclusionCulling = false;
 		_unblurredCamera.fieldOfView = _camera.fieldOfView;
 		_unblurredCamera.nearClipPlane = _camera.nearClipPlane;
 		_unblurredCamera.farClipPlane = _camera.farClipPlane;
-		GameObject gameObject2 = new GameObject("Overlay Camera", typeof(Camera));
-		gameObject2.transform.position = base.transform.position;
-		gameObject2.transform.rotation = base.transform.rotation;
-		gameObject2.transform.parent = base.transform;
-		_overlayCamera = gameObject2.GetComponent<Camera>();
+		GameObject overlayCameraObject = new GameObject("Overlay Camera", typeof(Camera));
+		overlayCameraObject.transform.position = transform.position;
+		overlayCameraObject.transform.rotation = transform.rotation;
+		overlayCameraObject.transform.parent = transform;
+		_overlayCamera = overlayCameraObject.GetComponent<Camera>();
 		_overlayCamera.enabled = false;
 		_overlayCamera.renderingPath = RenderingPath.Forward;
 		// Clears depth only, so overlay objects draw over everything rendered before them.
 		_overlayCamera.clearFlags = CameraClearFlags.Depth;
-		_overlayCamera.cullingMask = (int)_overlayLayerMask;
+		_overlayCamera.cullingMask = _overlayLayerMask;
 		_overlayCamera.useOcclusionCulling = false;
 		_overlayCamera.fieldOfView = _camera.fieldOfView;
 		_overlayCamera.nearClipPlane = _camera.nearClipPlane;
@@ -146,8 +146,8 @@ public class MainEffect : MonoBehaviour
 		// At 1920x1080 with reduction 2 both textures are 960x540. The main texture has no depth
 		// buffer. The copy has 16-bit depth, which the main camera writes into and the child
 		// cameras reuse.
-		_mainRenderTexture = RenderTexture.GetTemporary(UnityEngine.Screen.width / _resolutionReduction, UnityEngine.Screen.height / _resolutionReduction);
-		_copyRenderTexture = RenderTexture.GetTemporary(UnityEngine.Screen.width / _resolutionReduction, UnityEngine.Screen.height / _resolutionReduction, 16);
+		_mainRenderTexture = RenderTexture.GetTemporary(Screen.width / _resolutionReduction, Screen.height / _resolutionReduction);
+		_copyRenderTexture = RenderTexture.GetTemporary(Screen.width / _resolutionReduction, Screen.height / _resolutionReduction, 16);
 		_lastCamera._sourceRenderTexture = _copyRenderTexture;
 		for (int i = 0; i < _screenSpaceEffectSharpMaterials.Length; i++)
 		{
@@ -174,27 +174,27 @@ public class MainEffect : MonoBehaviour
 		{
             // Sizes come from the full screen, not the reduced one: 1920x1080 gives 480x270 and
             // then 240x135 twice.
-            RenderTexture renderTexture = RenderTexture.GetTemporary(UnityEngine.Screen.width / 4, UnityEngine.Screen.height / 4);
-            RenderTexture renderTexture2 = RenderTexture.GetTemporary(UnityEngine.Screen.width / 8, UnityEngine.Screen.height / 8);
-            RenderTexture renderTexture3 = RenderTexture.GetTemporary(UnityEngine.Screen.width / 8, UnityEngine.Screen.height / 8);
+            RenderTexture quarterRenderTexture = RenderTexture.GetTemporary(Screen.width / 4, Screen.height / 4);
+            RenderTexture eighthRenderTexture = RenderTexture.GetTemporary(Screen.width / 8, Screen.height / 8);
+            RenderTexture blurRenderTexture = RenderTexture.GetTemporary(Screen.width / 8, Screen.height / 8);
 			// Bound before it is filled. Only pass 1 reads it, and that runs after the chain
 			// completes.
-			_mainEffectMaterial.SetTexture("_BlurTex", renderTexture3);
+			_mainEffectMaterial.SetTexture("_BlurTex", blurRenderTexture);
 			// The blur offset is _blurDistance texels of the target; with _blurDistance 1 at 480
 			// wide that is 1/480.
-			_mainEffectMaterial.SetVector(_texelSizeID, new Vector4(_blurDistance / (float)renderTexture.width, _blurDistance / (float)renderTexture.height, 0f, 0f));
-			Graphics.Blit(_mainRenderTexture, renderTexture, _mainEffectMaterial, 2);
-			_mainEffectMaterial.SetVector(_texelSizeID, new Vector4(_blurDistance / (float)renderTexture2.width, _blurDistance / (float)renderTexture2.height, 0f, 0f));
-			Graphics.Blit(renderTexture, renderTexture2, _mainEffectMaterial, 3);
-			_mainEffectMaterial.SetVector(_texelSizeID, new Vector4(_blurDistance / (float)renderTexture3.width, _blurDistance / (float)renderTexture3.height, 0f, 0f));
-			Graphics.Blit(renderTexture2, renderTexture3, _mainEffectMaterial, 4);
-			_mainEffectMaterial.SetVector(_texelSizeID, new Vector4(1f / (float)renderTexture.width, 1f / (float)renderTexture.height, 0f, 0f));
+			_mainEffectMaterial.SetVector(_texelSizeID, new Vector4(_blurDistance / quarterRenderTexture.width, _blurDistance / quarterRenderTexture.height, 0f, 0f));
+			Graphics.Blit(_mainRenderTexture, quarterRenderTexture, _mainEffectMaterial, 2);
+			_mainEffectMaterial.SetVector(_texelSizeID, new Vector4(_blurDistance / eighthRenderTexture.width, _blurDistance / eighthRenderTexture.height, 0f, 0f));
+			Graphics.Blit(quarterRenderTexture, eighthRenderTexture, _mainEffectMaterial, 3);
+			_mainEffectMaterial.SetVector(_texelSizeID, new Vector4(_blurDistance / blurRenderTexture.width, _blurDistance / blurRenderTexture.height, 0f, 0f));
+			Graphics.Blit(eighthRenderTexture, blurRenderTexture, _mainEffectMaterial, 4);
+			_mainEffectMaterial.SetVector(_texelSizeID, new Vector4(1f / quarterRenderTexture.width, 1f / quarterRenderTexture.height, 0f, 0f));
 			// The composite pass mixes the sharp main image with the eighth-size blur, using the
 			// quarter texture's texel size.
 			Graphics.Blit(_mainRenderTexture, _copyRenderTexture, _mainEffectMaterial, 1);
-			RenderTexture.ReleaseTemporary(renderTexture);
-			RenderTexture.ReleaseTemporary(renderTexture2);
-			RenderTexture.ReleaseTemporary(renderTexture3);
+			RenderTexture.ReleaseTemporary(quarterRenderTexture);
+			RenderTexture.ReleaseTemporary(eighthRenderTexture);
+			RenderTexture.ReleaseTemporary(blurRenderTexture);
 		}
 		// Both cameras draw into the copy's colour and depth, so they stay sharp and are occluded
 		// by blurred scene geometry.

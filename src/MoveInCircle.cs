@@ -10,13 +10,13 @@ public class MoveInCircle : MonoBehaviour
 
 	private void Start()
 	{
-		_startPos = base.transform.position;
+		_startPos = transform.position;
 	}
 
 	private void Update()
 	{
 		// Overwrites the whole position each frame. At time 0 the object sits _radius along +Z
 		// from its start; one lap takes 2*PI/_speed.
-		base.transform.position = _startPos + new Vector3(Mathf.Sin(Time.timeSinceLevelLoad * _speed) * _radius, 0f, Mathf.Cos(Time.timeSinceLevelLoad * _speed) * _radius);
+		transform.position = _startPos + new Vector3(Mathf.Sin(Time.timeSinceLevelLoad * _speed) * _radius, 0f, Mathf.Cos(Time.timeSinceLevelLoad * _speed) * _radius);
 	}
 }

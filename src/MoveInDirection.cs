@@ -8,7 +8,7 @@ public class MoveInDirection : MonoBehaviour
 
 	private void Start()
 	{
-		_transform = base.transform;
+		_transform = transform;
 	}
 
 	private void Update()

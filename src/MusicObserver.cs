@@ -65,7 +65,7 @@ public class MusicObserver : Singleton<MusicObserver>
 				    _RMS += samples[i] * samples[i];
 
 				// Root mean square over 1024 samples. If every sample is 0.5, the RMS is 0.5.
-				_RMS = Mathf.Sqrt(_RMS / (float)kNumberOfSamples);
+				_RMS = Mathf.Sqrt(_RMS / kNumberOfSamples);
 
 				_needsRefreshRMS = false;
 			}

@@ -11,12 +11,12 @@ public class RangeRegionManager : MonoBehaviour
 	private void Awake()
 	{
 		_regions = new List<TutorialRegion>();
-		foreach (Transform item in base.transform)
+		foreach (Transform child in transform)
 		{
-			TutorialRegion component = item.GetComponent<TutorialRegion>();
-			if ((bool)component)
+			TutorialRegion region = child.GetComponent<TutorialRegion>();
+			if (region != null)
 			{
-				_regions.Add(component);
+				_regions.Add(region);
 			}
 		}
 	}

@@ -23,8 +23,8 @@ public class ReplayThumbnailImage : MonoBehaviour
 		{
 			// Centre-crops to a square: 1280x720 gives x = 280 and a 720x720 rect. Portrait
 			// textures keep x = 0 and y = 0, which is the bottom square.
-			int num = Mathf.Min(lastThumbnailTexture.width, lastThumbnailTexture.height);
-			_image.sprite = Sprite.Create(lastThumbnailTexture, new Rect(Mathf.FloorToInt((float)(lastThumbnailTexture.width - num) * 0.5f), 0f, num, num), new Vector2(0.5f, 0.5f));
+			int size = Mathf.Min(lastThumbnailTexture.width, lastThumbnailTexture.height);
+			_image.sprite = Sprite.Create(lastThumbnailTexture, new Rect(Mathf.FloorToInt((lastThumbnailTexture.width - size) * 0.5f), 0f, size, size), new Vector2(0.5f, 0.5f));
 		}
 		else
 		{
@@ -47,8 +47,8 @@ public class ReplayThumbnailImage : MonoBehaviour
 	{
 		if (texture != null)
 		{
-			int num = Mathf.Min(texture.width, texture.height);
-			_image.sprite = Sprite.Create(texture, new Rect(Mathf.FloorToInt((float)(texture.width - num) * 0.5f), 0f, num, num), new Vector2(0.5f, 0.5f));
+			int size = Mathf.Min(texture.width, texture.height);
+			_image.sprite = Sprite.Create(texture, new Rect(Mathf.FloorToInt((texture.width - size) * 0.5f), 0f, size, size), new Vector2(0.5f, 0.5f));
 		}
 		else
 		{

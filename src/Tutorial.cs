@@ -56,7 +56,7 @@ public class Tutorial : MonoBehaviour
 
 	private void HandleRegionChangeInternal(TutorialRegion region)
 	{
-		if ((bool)region)
+		if (region != null)
 		{
 			_timeManager.TweenToTimeScale(region._timeScale);
 		}
@@ -66,7 +66,7 @@ public class Tutorial : MonoBehaviour
 			_timeManager.TweenToTimeScale(1f);
 		}
 		TextTutorialRegion textTutorialRegion = region as TextTutorialRegion;
-		if ((bool)textTutorialRegion)
+		if (textTutorialRegion != null)
 		{
 			_tutorialHUDManager.PresentText(textTutorialRegion.LocalizedText);
 		}

@@ -21,12 +21,12 @@ public class TutorialRegion : MonoBehaviour
 
 	private void OnDrawGizmos()
 	{
-		Vector3 vector = base.transform.position;
-		Gizmos.DrawLine(vector, vector + new Vector3(_width, 0f, 0f));
+		Vector3 position = transform.position;
+		Gizmos.DrawLine(position, position + new Vector3(_width, 0f, 0f));
 		// Draws three lines at y - 0.1, y and y + 0.1 to show the span.
-		vector.y -= 0.1f;
-		Gizmos.DrawLine(vector, vector + new Vector3(_width, 0f, 0f));
-		vector.y += 0.2f;
-		Gizmos.DrawLine(vector, vector + new Vector3(_width, 0f, 0f));
+		position.y -= 0.1f;
+		Gizmos.DrawLine(position, position + new Vector3(_width, 0f, 0f));
+		position.y += 0.2f;
+		Gizmos.DrawLine(position, position + new Vector3(_width, 0f, 0f));
 	}
 }

@@ -14,8 +14,7 @@ public class TutorialScreenManager : Singleton<TutorialScreenManager>
 
 	public void PresentTutorialScreenWithID(string tutorialScreenID, Action completionHandler)
 	{
-		TutorialScreen[] tutorialScreens = _tutorialScreens;
-		foreach (TutorialScreen tutorialScreen in tutorialScreens)
+		foreach (TutorialScreen tutorialScreen in _tutorialScreens)
 		{
 			// The first screen with a matching ID is used. An unknown ID leaves both the screens
 			// and the handler unchanged.
@@ -30,8 +29,7 @@ public class TutorialScreenManager : Singleton<TutorialScreenManager>
 
 	public void HideTutorialScreenWithID(string tutorialScreenID)
 	{
-		TutorialScreen[] tutorialScreens = _tutorialScreens;
-		foreach (TutorialScreen tutorialScreen in tutorialScreens)
+		foreach (TutorialScreen tutorialScreen in _tutorialScreens)
 		{
 			if (tutorialScreen._ID == tutorialScreenID)
 			{

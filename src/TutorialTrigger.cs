@@ -28,9 +28,9 @@ public class TutorialTrigger : MonoBehaviour
 	{
 		// Fires only when _playerLayerMask.ContainsLayer accepts the collider's layer and there is
 		// a subscriber. The event passes this trigger so listeners can read _ID.
-		if (_playerLayerMask.ContainsLayer(col.gameObject.layer) && this.TutorialTriggerWasHitByPlayerEvent != null)
+		if (_playerLayerMask.ContainsLayer(col.gameObject.layer) && TutorialTriggerWasHitByPlayerEvent != null)
 		{
-			this.TutorialTriggerWasHitByPlayerEvent(this);
+			TutorialTriggerWasHitByPlayerEvent(this);
 		}
 	}
 }
