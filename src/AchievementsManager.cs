@@ -48,7 +48,7 @@ public class AchievementsManager
 			// Three objectives per non-tutorial level; with 20 levels and 4 tutorials that gives
 			// 48. The match must be exact, so any objectives counted on tutorial levels stop this
 			// from firing.
-			int numberOfObjectives =  ( numberOfLevels - numberOfTutorialLevels ) * 3;
+			int numberOfObjectives =  ( numberOfLevels - numberOfTutorialLevels ) * LevelDynamicData.kNumberOfObjectives;
 			if( playerDynamicData.NumberOfCompletedObjectives == numberOfObjectives )
 			{
 

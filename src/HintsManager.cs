@@ -48,7 +48,7 @@ public class HintsManager
             return false;
 
         LevelDynamicData currentLevelData = PersistentSingleton<GameDataManager>.Instance.LevelDynamicDataForCurrentPlayer(worldNum, levelNum);
-        if (currentLevelData.NumberOfCompletedObjectives == 3)
+        if (currentLevelData.NumberOfCompletedObjectives == LevelDynamicData.kNumberOfObjectives)
             return true;
 
         return false;

@@ -42,19 +42,19 @@ public class IntroTutorial : Tutorial
 			_tutorialHUDManager.ShowIdleTutorialControls();
 			return;
 		}
-		if (region._ID == "TapToJump")
+		if (region._ID == kTapToJumpRegionID)
 		{
 			_tutorialHUDManager.ShowRightTapTutorialControls();
 		}
-		if (region._ID == "HoldToJump")
+		if (region._ID == kHoldToJumpRegionID)
 		{
 			_tutorialHUDManager.ShowRightHoldTutorialControls();
 		}
-		if (region._ID == "JumpAndSwitch")
+		if (region._ID == kJumpAndSwitchRegionID)
 		{
 			_tutorialHUDManager.ShowJumpAndSwitchTutorialControls();
 		}
-		if (region._ID == "TapToSwitch")
+		if (region._ID == kTapToSwitchRegionID)
 		{
 			_insideTapToSwitchRegion = true;
 			_tutorialHUDManager.ShowLeftTapTutorialControls();

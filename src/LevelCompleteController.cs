@@ -103,7 +103,7 @@ public class LevelCompleteController : MonoBehaviour,	ISubmitHandler, ICancelHan
 		
 		// Exactly three circles are expected, one per objective, indexed the same way as the
 		// objective arrays.
-		Check.Array(_levelCompleteCircles, 3, false);
+		Check.Array(_levelCompleteCircles, LevelDynamicData.kNumberOfObjectives, false);
 		
 		Check.Null(_medal					);
 		
@@ -310,9 +310,9 @@ public class LevelCompleteController : MonoBehaviour,	ISubmitHandler, ICancelHan
 			_fireworksSoundPlayer.PlaySound();
 		}
 		
-		if (this.LevelCompleteControllerWillShowReplayThumbnailIfAvailableEvent != null)
+		if (LevelCompleteControllerWillShowReplayThumbnailIfAvailableEvent != null)
 		{
-			this.LevelCompleteControllerWillShowReplayThumbnailIfAvailableEvent();
+			LevelCompleteControllerWillShowReplayThumbnailIfAvailableEvent();
 		}
 
 		_animator.SetTrigger("ShowButtons");

@@ -27,7 +27,7 @@ public class SpectrumMover : MonoBehaviour
 
 		if( _randomSampleNumber )
 		{
-			_sampleNumber = UnityEngine.Random.Range( 0, 1024 );
+			_sampleNumber = UnityEngine.Random.Range( 0, MusicObserver.kNumberOfSamples );
 		}
 	}
 
