@@ -12,7 +12,7 @@ public class BonusIndicator : MonoBehaviour {
 
   #region Private Methods
   private IEnumerator RecycleAfterDelay(float delay) {
-    yield return new WaitForSeconds(_lifeDuration);
+    yield return new WaitForSeconds(delay);
     gameObject.Recycle();
   }
   #endregion

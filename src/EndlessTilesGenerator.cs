@@ -157,19 +157,19 @@ public class EndlessTilesGenerator : MonoBehaviour
 		// on every reuse.
 		var go = ((NumberTag)Instantiate(_tilePrefabs[prefabNum])).gameObject;
 
-		var tempTransform = go.transform;
+		var tileTransform = go.transform;
 		// Save the original gameobject values
-		_originalScales[tempTransform] = tempTransform.localScale;
-		_originalRotation[tempTransform] = tempTransform.localEulerAngles;
+		_originalScales[tileTransform] = tileTransform.localScale;
+		_originalRotation[tileTransform] = tileTransform.localEulerAngles;
 
 		// Randomize the tile transform
-		ConfigureTilesTransform(tempTransform, posX);
+		ConfigureTilesTransform(tileTransform, posX);
 
 		var numberTag = go.GetComponent<NumberTag>();
 		numberTag.number = prefabNum;
 		
 
-		return tempTransform;
+		return tileTransform;
 	}
 
 	private Vector3 RandomOffset()

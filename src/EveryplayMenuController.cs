@@ -42,8 +42,8 @@ public class EveryplayMenuController : MonoBehaviour
     private void HandleRecordingStopped()
         => _recordingButtonImage.sprite = _recordingOffSprite;
 
-    private void HandleReadyForRecording(bool enabled)
-        => _recordingButton.interactable = enabled;
+    private void HandleReadyForRecording(bool ready)
+        => _recordingButton.interactable = ready;
 
     private void HandleFaceCamSessionStarted()
         => _faceCamButtonImage.sprite = _faceCamOnSprite;

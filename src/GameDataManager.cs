@@ -23,8 +23,7 @@ public class GameDataManager : PersistentSingleton<GameDataManager> {
     }
     float progress = Math.Max(data0.Progress, data1.Progress);
     bool isFinished = data0.IsFinished || data1.IsFinished;
-    LevelDynamicData result = new LevelDynamicData(isFinished, progress, coins, crystals, noColorSwitch, time);
-    return result;
+    return new LevelDynamicData(isFinished, progress, coins, crystals, noColorSwitch, time);
   }
   #endregion
 
@@ -86,7 +85,7 @@ public class GameDataManager : PersistentSingleton<GameDataManager> {
     return _gameDynamicData.CurrentPlayerData.WorldData(worldNum).PresentedLevelData(levelNum);
   }
 
-  public WorldDynamicData WorldLevelDynamicDataForCurrenctPlayer(int worldNum) {
+  public WorldDynamicData WorldDynamicDataForCurrentPlayer(int worldNum) {
     return _gameDynamicData.CurrentPlayerData.WorldData(worldNum);
   }
 

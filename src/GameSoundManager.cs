@@ -18,6 +18,7 @@ public class GameSoundManager : Singleton<GameSoundManager>
 
 	[SerializeField] private AudioClip[] _stepAudioClips;
 	[SerializeField] private AudioClip[] _landingAudioClips;
+	// First is blue.
 	[SerializeField] private AudioClip[] _colorSwitchAudioClips;
 	[SerializeField] private AudioClip[] _crystalPickupAudioClips;
 	[SerializeField] private AudioClip[] _lateColorSwitchAudioClips;
@@ -31,8 +32,6 @@ public class GameSoundManager : Singleton<GameSoundManager>
 
 	// Environment.
 	[SerializeField] private AudioClip _bodyHitAudioClip;
-
-	// First is blue.
 
 	private RandomObjectPicker<AudioClip> _stepAudioClipPicker;
 	private RandomObjectPicker<AudioClip> _crystalAudioClipPicker;

@@ -269,7 +269,7 @@ public class LevelSelectionManager : MonoBehaviour, IEventSystemHandler, ISubmit
 			
 			levelPanel.LeaderboardButtonPressedEvent += (string leaderboardID) =>
 			{
-				Prime31.PlayGameServices.showLeaderboard(leaderboardID);
+				PlayGameServices.showLeaderboard(leaderboardID);
 			};
 		}
 	}
@@ -284,12 +284,10 @@ public class LevelSelectionManager : MonoBehaviour, IEventSystemHandler, ISubmit
 		
 		for(int i = 0; i < _numberOfLevels; i++)
 		{
-			// The names are swapped with what they load, but the comparison is symmetric so the
-			// result is the same.
-			LevelDynamicData levelDynamicData = _gameDataManager.PresentedLevelDynamicDataForCurrentPlayer(_worldNum, i);
-			LevelDynamicData presentedLevelDynamicData = _gameDataManager.LevelDynamicDataForCurrentPlayer(_worldNum, i);
+			LevelDynamicData presentedLevelDynamicData = _gameDataManager.PresentedLevelDynamicDataForCurrentPlayer(_worldNum, i);
+			LevelDynamicData levelDynamicData = _gameDataManager.LevelDynamicDataForCurrentPlayer(_worldNum, i);
 			
-			if(!presentedLevelDynamicData.Equals(levelDynamicData))
+			if(!levelDynamicData.Equals(presentedLevelDynamicData))
 			{
 				changedLevelNum = i;
 				break;

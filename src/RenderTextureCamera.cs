@@ -27,8 +27,8 @@ public class RenderTextureCamera : MonoBehaviour
 	private void OnPreRender()
 	{
 		Graphics.SetRenderTarget(_myTargetTexture);
-		bool clear = (_camera.clearFlags == CameraClearFlags.Skybox || _camera.clearFlags == CameraClearFlags.Color);
-		bool clear2 = (_camera.clearFlags != CameraClearFlags.Nothing);
-		GL.Clear(clear2, clear, _camera.backgroundColor);
+		bool clearColor = (_camera.clearFlags == CameraClearFlags.Skybox || _camera.clearFlags == CameraClearFlags.Color);
+		bool clearDepth = (_camera.clearFlags != CameraClearFlags.Nothing);
+		GL.Clear(clearDepth, clearColor, _camera.backgroundColor);
 	}
 }

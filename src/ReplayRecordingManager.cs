@@ -54,9 +54,9 @@ public class ReplayRecordingManager : PersistentSingleton<ReplayRecordingManager
 		base.OnDestroy();
 	}
 
-	private void HandleReadyForRecording(bool enabled)
+	private void HandleReadyForRecording(bool ready)
 	{
-		_readyForRecording = enabled;
+		_readyForRecording = ready;
 	}
 
 	private void HandleThumbnailTextureReady(Texture2D texture, bool portrait)
@@ -64,9 +64,9 @@ public class ReplayRecordingManager : PersistentSingleton<ReplayRecordingManager
 		_thumbnailWasTaken = true;
 		_lastThumbnailTexture = texture;
 		// Fires with the texture as received. Cropping is left to listeners.
-		if (this.NewRecordingTextureReadyEvent != null)
+		if (NewRecordingTextureReadyEvent != null)
 		{
-			this.NewRecordingTextureReadyEvent(texture);
+			NewRecordingTextureReadyEvent(texture);
 		}
 	}
 

@@ -16,11 +16,11 @@ public class SpeedUpPickupManager : Singleton<SpeedUpPickupManager>
 			_numberOfFinishedObjectives = value;
 			if (_speedUpPickups != null)
 			{
-				foreach (SpeedUpPickup item in _speedUpPickups)
+				foreach (SpeedUpPickup speedUpPickup in _speedUpPickups)
 				{
 					// A picked pickup is destroyed 1.5 s later but stays in the list.
-					if (item != null)
-						item.gameObject.SetActive(item.NumberOfObjectivesToUnlockThis <= _numberOfFinishedObjectives);
+					if (speedUpPickup != null)
+						speedUpPickup.gameObject.SetActive(speedUpPickup.NumberOfObjectivesToUnlockThis <= _numberOfFinishedObjectives);
 				}
 			}
 		}
