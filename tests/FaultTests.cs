@@ -1,4 +1,4 @@
-// Issue 7: the three faults mended in place, each shown through the code that showed it.
+// The level panel's time carry, the pause menu's Cancel count, and saves after unreadable files.
 using System.IO;
 using System.Linq;
 using UnityEngine;

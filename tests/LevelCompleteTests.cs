@@ -1,4 +1,4 @@
-// Jobs 10 (level complete), 11 (achievements) and job 4's level-complete leaderboard, and the
+// Level complete, achievements and the level-complete leaderboard, and the
 // screen's own rules: record, time text carry, next medal.
 using System.IO;
 using System.Linq;

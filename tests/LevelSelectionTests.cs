@@ -1,4 +1,4 @@
-// Jobs 3 (level selection) and 4 (leaderboards on the panels), and the rules the panels rest on:
+// Level selection and the leaderboards on its panels, and the rules the panels rest on:
 // the update animation's steps and the level states with their chameleon locks.
 using System.Linq;
 using UnityEngine;

@@ -1,6 +1,6 @@
-// Issue 6, the level scenes: jobs 7 (play), 8 (pause), 9 (tutorials), 13 (game sounds), 15 and 16
-// (effects and decorations), then the rules they rest on: the wrong-colour grace and the late switch
-// boost, jumps since grounded, and what objectives open (the skate, the locked platform).
+// The level scenes: play, pause, tutorials, game sounds, effects and decorations, then the rules
+// they rest on: the wrong-colour grace and the late switch boost, jumps since grounded, and what
+// objectives open (the skate, the locked platform).
 using System.Globalization;
 using System.Linq;
 using UnityEngine;

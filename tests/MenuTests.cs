@@ -1,4 +1,4 @@
-// Jobs 1, 2, 5, 6, 13 (menu part), 14 and 17: the intro, the menus, the hint menu, the demo menus and
+// The intro, the menus and their sounds, the hint menu, the demo menus and
 // the debug scenes; then the faults found in the rules these screens rest on.
 using System.Linq;
 using Prime31;

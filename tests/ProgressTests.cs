@@ -1,4 +1,4 @@
-// Issue 4, job 12 (progress) and the rules it rests on: merging results, level data equality and
+// Progress (saved, loaded, reset) and the rules it rests on: merging results, level data equality and
 // objectives, world and player counts, medal times.
 using UnityEngine;
 using Xunit;
